@@ -1,0 +1,468 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using CapaNegocio;
+using CapaDatos;
+
+namespace Inmobiliario.Edificio
+{
+    public partial class OficinaConsulta : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            { 
+                String usuario = "";
+                usuario = Convert.ToString(Session["user"]);
+                int eDemandante = 0;
+                int eAdministrador = 0;
+                eDemandante = OperacionCN.EsDemandanteCN(usuario);
+                eAdministrador = OperacionCN.EsAdministradorCN(usuario);
+                if (eDemandante == 0 && eAdministrador == 0)
+                {
+                    Response.Redirect("../Principal.aspx");
+                }
+                LoadGrid();
+                rbOficina.Checked = true;
+                rbEstadoReal.Checked = true;
+                if (rbOficina.Checked)
+                {
+                    DGParametros.DataSource = EdificioCN.ParametrosOficinaListarCN();
+                    DGParametros.DataBind();
+                }
+                Calendar1.Visible = false;
+                DataTable datos = new DataTable();
+                datos = LocalComercialCN.TipoLocalListarCN();
+                ddlTipoLocal.DataSource = datos;
+                ddlTipoLocal.DataTextField = "descripcion";
+                ddlTipoLocal.DataValueField = "IdTipoLocal";
+                ddlTipoLocal.DataBind();
+                ddlTipoLocal.DataBind();
+                ddlTipoLocal.Items.Insert(0, new ListItem("-Seleccione un tipo de local-", "0"));
+                datos = TerrenoCN.TerrenoTiposListarCN();
+                ddlTipoTerreno.DataSource = datos;
+                ddlTipoTerreno.DataTextField = "descripcion";
+                ddlTipoTerreno.DataValueField = "IdTipoTerreno";
+                ddlTipoTerreno.DataBind();
+                ddlTipoTerreno.DataBind();
+                ddlTipoTerreno.Items.Insert(0, new ListItem("-Seleccione el tipo de terreno-", "0"));
+            }
+        }
+
+        private void LoadGrid()
+        {
+            DGParametros.DataSource = EdificioCN.ParametrosListarCN();
+            DGParametros.DataBind();
+            DataTable datos = new DataTable();
+            datos = EdificioCN.LugarListarCN();
+            ddlLugar.DataSource = datos;
+            ddlLugar.DataTextField = "descripcion";
+            ddlLugar.DataValueField = "idubigeo";
+            ddlLugar.DataBind();
+            ddlLugar.DataBind();
+            ddlLugar.Items.Insert(0, new ListItem("-Seleccione un lugar-", "0"));
+            datos = OficinaCN.EstadosListarCN();
+            ddlEstado.DataSource = datos;
+            ddlEstado.DataTextField = "descripcion";
+            ddlEstado.DataValueField = "idEstado";
+            ddlEstado.DataBind();
+            ddlEstado.DataBind();
+            ddlEstado.Items.Insert(0, new ListItem("-Seleccione un estado-", "0"));
+            ddlEstadoPotencial.DataSource = datos;
+            ddlEstadoPotencial.DataTextField = "descripcion";
+            ddlEstadoPotencial.DataValueField = "idEstado";
+            ddlEstadoPotencial.DataBind();
+            ddlEstadoPotencial.DataBind();
+            ddlEstadoPotencial.Items.Insert(0, new ListItem("-Seleccione un estado potencial-", "0"));
+            ddlTipoTerreno.Visible = false;
+            ddlTipoLocal.Visible = false;
+        }
+
+        protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
+        {
+            Consultar();
+        }
+
+        protected void rbEstadoReal_CheckedChanged(object sender, EventArgs e)
+        {
+            ddlEstadoPotencial.SelectedIndex = 0;
+        }
+
+        protected void rbEstadoPotencial_CheckedChanged(object sender, EventArgs e)
+        {
+            ddlEstado.SelectedIndex = 0;
+        }
+
+
+        protected void btnParametros_Click(object sender, EventArgs e)
+        {
+            
+        }
+
+        protected void rbOficina_CheckedChanged(object sender, EventArgs e)
+        {
+            if (rbOficina.Checked)
+            {
+                DGParametros.DataSource = EdificioCN.ParametrosOficinaListarCN();
+                DGParametros.DataBind();
+                ddlTipoTerreno.SelectedIndex = 0;
+                ddlTipoLocal.SelectedIndex = 0;
+                ddlTipoTerreno.Visible = false;
+                ddlTipoLocal.Visible = false;
+            }
+        }
+
+        protected void rbTerreno_CheckedChanged(object sender, EventArgs e)
+        {
+            if (rbTerreno.Checked)
+            {
+                DGParametros.DataSource = TerrenoCN.ParametrosTerrenoListarCN();
+                DGParametros.DataBind();
+                ddlTipoTerreno.SelectedIndex = 0;
+                ddlTipoLocal.SelectedIndex = 0;
+                ddlTipoTerreno.Visible = true;
+                ddlTipoLocal.Visible = false;
+            }
+        }
+
+        protected void rbLocalComercial_CheckedChanged(object sender, EventArgs e)
+        {
+            if (rbLocalComercial.Checked)
+            {
+                DGParametros.DataSource = LocalComercialCN.ParametrosLocalListarCN();
+                DGParametros.DataBind();
+                ddlTipoTerreno.SelectedIndex = 0;
+                ddlTipoLocal.SelectedIndex = 0;
+                ddlTipoTerreno.Visible = false;
+                ddlTipoLocal.Visible = true;
+            }
+
+        }
+
+        protected void btnCalendario_Click(object sender, ImageClickEventArgs e)
+        {
+            if (Calendar1.Visible == false)
+            {
+                Calendar1.Visible = true;
+            }
+            else
+            {
+                Calendar1.Visible = false;
+            }
+        }
+
+        protected void Calendar1_SelectionChanged(object sender, EventArgs e)
+        {
+            txtFecha.Text = Calendar1.SelectedDate.ToShortDateString();
+            Calendar1.Visible = false;
+        }
+        protected void DGCp_RowDataBound(object sender, GridViewRowEventArgs e)
+        {
+            if (e.Row.RowType==DataControlRowType.DataRow)
+            {
+                ImageButton e1;
+                e1 = (ImageButton)e.Row.FindControl("btnverobs");
+                e1.TabIndex = (short)e.Row.DataItemIndex;
+                ImageButton e2;
+                e2 = (ImageButton)e.Row.FindControl("btnVerFoto");
+                e2.TabIndex = (short)e.Row.DataItemIndex;
+            }
+        }
+        protected void btnverobs_Click(object sender, ImageClickEventArgs e)
+        {
+            int linea;
+            linea = ((ImageButton)sender).TabIndex;
+            Convert.ToInt32(DGCp.DataKeys[linea]["ID"]);
+        }
+        protected void btnVerFoto_Click(object sender, ImageClickEventArgs e)
+        {
+            int linea;
+            linea = ((ImageButton)sender).TabIndex;
+            String foto = "";
+            String ruta = "";
+            foto = Convert.ToString(DGCp.DataKeys[linea]["RutaFoto"]);
+            Image1.ImageUrl = "";
+            if (rbOficina.Checked)
+            {
+                ruta = "~/FotosOficina/";
+            }
+            else if (rbTerreno.Checked)
+            {
+                ruta = "~/FotosTerreno/";
+            }
+            else if (rbLocalComercial.Checked)
+            {
+                ruta = "~/FotosLocal/";
+            }
+            if (foto.Length != 0 && foto != "&nbsp;")
+            {
+                Image1.ImageUrl = ruta + foto;
+            }
+            ScriptManager.RegisterStartupScript(Page, GetType(), "ScriptManager1", "javascript:openVentana_msj();", true);
+
+        }
+
+        private void Consultar()
+        {
+            int usar = 0;
+            string q = "";
+            string q2 = "";
+            usar = Convert.ToInt32(ddlEstado.SelectedValue);
+            Convert.ToInt32(ddlEstadoPotencial.SelectedValue);
+            if (usar == 0)
+            {
+                q = " where epo.IdEstado<>0 ";
+            }
+            else
+            {
+                q = " where  epo.IdEstado=" + usar;
+            }
+            Decimal metraje = 0;
+            Decimal c1 = 0;
+            Decimal c2 = 0;
+            Decimal costo = 0;
+            Decimal cp1 = 0;
+            Decimal cp2 = 0;
+            Decimal metrajeOver=0;
+            Decimal costoOver=0;
+            string qstrName = "";
+            string strParametros = "";
+            int NroLugar = 0;
+            NroLugar = lstLugar.Items.Count-1;
+            if (NroLugar == -1)
+            {
+                q = q + "";
+            }
+            else
+            {
+                int usar4 = 0;
+                usar4 = Convert.ToInt32(ddlLugar.SelectedValue);
+                string X2Name = "";
+                string IdNameX2="";
+                string strNameXN="";
+                for (int i = lstLugar.Items.Count - 1; i >= 0; i--)
+                {
+                    X2Name = lstLugar.Items[i].ToString();
+                    IdNameX2=Convert.ToString(EdificioCN.LugarNombreIdCN(X2Name));
+                    strNameXN = strNameXN + IdNameX2 + ",";
+                }
+                strNameXN = strNameXN.Substring(0, strNameXN.Length - 1);
+                q = q + " and u.IdUbigeo in (" +strNameXN +" )";
+                q2 = q2 + " and u.IdUbigeo in (" + strNameXN + " )";
+            }
+           if (txtMetraje.Text.Length==0)
+           {
+               metrajeOver = 0;
+           }
+           else
+           {
+               metraje = Convert.ToDecimal(txtMetraje.Text);
+               metrajeOver = Convert.ToDecimal(txtMetraje.Text);
+               c1 = metraje - ((metraje * 15) / 100);
+               c2 = metraje + ((metraje * 15) / 100);
+               q = q + " and (metraje>=" + c1 + " and metraje<=" + c2 + ") ";
+               q2 = q2 + " and (metraje>=" + c1 + " and metraje<=" + c2 + ") ";
+           }
+           if (txtCosto.Text.Length==0)
+           {
+               costoOver = 0;
+           }
+           else
+           {
+               costo = Convert.ToDecimal(txtCosto.Text);
+               costoOver = Convert.ToDecimal(txtCosto.Text);
+               cp1 = costo - ((costo * 15) / 100);
+               cp2 = costo + ((costo * 15) / 100);
+               q = q + " and (epo.costo>=" + cp1 + " and epo.costo<=" + cp2 + ") ";
+               q2 = q2 + " and (epo.costo>=" + cp1 + " and epo.costo<=" + cp2 + ") ";
+           }
+           
+
+            strParametros = "";
+            foreach (GridViewRow row in DGParametros.Rows)
+            {
+                CheckBox chk = (CheckBox)row.FindControl("CheckBox1");
+                if (chk != null && chk.Checked)
+                {
+                    Convert.ToInt32(row.Cells[1].Text);
+                    strParametros = strParametros + row.Cells[1].Text + ",";
+                }
+            }
+            if (strParametros.Length!=0 & strParametros!="0")
+            {
+                strParametros = strParametros.Substring(0, strParametros.Length - 1);
+            }
+            if (rbEstadoReal.Checked)
+            {
+                int IdTPInsertar = 0;
+                int constInsertar = 0;
+                if (rbOficina.Checked)
+                {
+                    qstrName = "OficinaEstadoListar";
+                    if (strParametros.Length!=0)
+                    {
+                        strParametros = " inner join OficinaParametros op on epo.IdPisoOficina=op.IdOficina and op.IdParametros in (" + strParametros +")";
+                    }
+                    IdTPInsertar = 2;
+                    constInsertar = 0;
+                }
+                if (rbTerreno.Checked)
+                {
+                    qstrName = "TerrenoEstadoListar";
+                    string cTipoTerreno="";
+                    cTipoTerreno = ddlTipoTerreno.SelectedValue;
+                    if (cTipoTerreno != "0")
+                    {
+                        q = q + " and IdTipoTerreno=" + cTipoTerreno;
+                        q2 = q2 + " and IdTipoTerreno=" + cTipoTerreno;
+                    }
+                    if (strParametros.Length != 0)
+                    {
+                        strParametros = " inner join TerrenoParametros op on epo.IdTerreno=op.IdTerreno and op.IdParametros in (" + strParametros + ")";
+                    }
+                    IdTPInsertar = 4;
+                    constInsertar = Convert.ToInt32(cTipoTerreno);
+                }
+                if (rbLocalComercial.Checked)
+                {
+                    qstrName = "LocalComercialEstadoListar";
+                    string cTiposLocales = "";
+                    cTiposLocales = ddlTipoLocal.SelectedValue;
+                    if (cTiposLocales != "0")
+                    {
+                        q = q + " and IdTipoLocal=" + cTiposLocales;
+                        q2 = q2 + " and IdTipoLocal=" + cTiposLocales;
+                    }
+                    if (strParametros.Length != 0)
+                    {
+                        strParametros = " inner join LocalParametros op on epo.IdLocal=op.IdLocal and op.IdParametros in (" + strParametros + ")";
+                    }
+                    IdTPInsertar = 3;
+                    constInsertar = Convert.ToInt32(cTiposLocales);
+                }
+                int IdNuevaBusquedaRegistro = 0;
+                int codUsuario = 0;
+                String usuario = "";
+                usuario = Convert.ToString(Session["user"]);
+                codUsuario = OficinaCN.BusquedaVerUsuarioCN(usuario);
+
+                IdNuevaBusquedaRegistro = OficinaCN.BusquedaInsertarCN(IdTPInsertar,constInsertar, codUsuario,metrajeOver,costoOver);
+                NroLugar = lstLugar.Items.Count - 1;
+                if (NroLugar != -1)
+                {
+                    string X2Names = "";
+                    string IdNameXs = "";
+                    int idPermitirPasar = 0;
+                    for (int i = lstLugar.Items.Count - 1; i >= 0; i--)
+                    {
+                        X2Names = lstLugar.Items[i].ToString();
+                        IdNameXs = Convert.ToString(EdificioCN.LugarNombreIdCN(X2Names));
+                        idPermitirPasar = Convert.ToInt32(IdNameXs);
+                        OficinaCN.BusquedaLugarInsertarCN(IdNuevaBusquedaRegistro, idPermitirPasar);
+                    }
+                }
+                foreach (GridViewRow row in DGParametros.Rows)
+                {
+                    CheckBox chk = (CheckBox)row.FindControl("CheckBox1");
+                    if (chk != null && chk.Checked)
+                    {
+                        int idPermitir = 0;
+                        idPermitir = Convert.ToInt32(row.Cells[1].Text);
+                        OficinaCN.BusquedaParametroInsertarCN(IdNuevaBusquedaRegistro, idPermitir);                  
+                    }
+                }
+                DGCp.DataSource = OficinaCN.ConsultaCN(qstrName, q, strParametros);
+                DGCp.DataBind();
+            }
+           if (rbEstadoPotencial.Checked)
+            {
+                string tFecha = "";
+                tFecha = txtFecha.Text;
+                if (rbOficina.Checked)
+                {
+                    qstrName = "OficinaProyectadaListar";
+                    if (strParametros.Length != 0)
+                    {
+                        strParametros = " inner join OficinaParametros opar on epo.IdPisoOficina=opar.IdOficina and opar.IdParametros in (" + strParametros + ")";
+                    }
+                }
+                if (rbTerreno.Checked)
+                {
+                    qstrName = "TerrenoProyectadaListar";
+                    string usar41 = "";
+                    usar41 = ddlTipoTerreno.SelectedValue;
+                    if (usar41 != "0")
+                    {
+                        q = q + " and IdTipoTerreno=" + Convert.ToInt32(usar41);
+                        q2 = q2 + " and IdTipoTerreno=" + Convert.ToInt32(usar41);
+                    }
+                    if (strParametros.Length != 0)
+                    {
+                        strParametros = " inner join TerrenoParametros opar on epo.IdTerreno=opar.IdTerreno and opar.IdParametros in (" + strParametros + ")";
+                    }
+                }
+                if (rbLocalComercial.Checked)
+                {
+                    qstrName = "LocalComercialProyectadaListar";
+                    string usar42 = "";
+                    usar42 = ddlTipoLocal.SelectedValue;
+                    if (usar42 != "0")
+                    {
+                        q = q + " and IdTipoLocal=" + Convert.ToInt32(usar42);
+                        q2 = q2 + " and IdTipoLocal=" + Convert.ToInt32(usar42);
+                    }
+                    if (strParametros.Length != 0)
+                    {
+                        strParametros = " inner join LocalParametros opar on epo.IdLocal=opar.IdLocal and opar.IdParametros in (" + strParametros + ")";
+                    }
+                }
+                DGCp.DataSource = OficinaCN.ConsultaProyectadaCN(qstrName,tFecha,q2,strParametros);
+                DGCp.DataBind();
+            }
+        }
+
+        protected void ImageButton3_Click(object sender, ImageClickEventArgs e)
+        {
+            
+        }
+
+        protected void btncancelar_Click(object sender, EventArgs e)
+        {
+            ScriptManager.RegisterStartupScript(Page, GetType(), "ScriptManager1", "javascript:cloceVentana_msj();", true);
+        }
+        protected void ImageButton4_Click(object sender, ImageClickEventArgs e)
+        {
+            string A1="";
+            string A2="";
+            A1 =  Convert.ToString(ddlLugar.SelectedValue);
+            if (A1!="0")
+            {
+                A2 = Convert.ToString(ddlLugar.SelectedItem);
+                for (int i = 0; i < lstLugar.Items.Count; i++)
+                {
+                    string B1 = lstLugar.Items[i].ToString();
+                    if (A2 == B1)
+                    {
+                        return;
+                    }
+                }
+                lstLugar.Items.Add(A2); 
+                ddlLugar.SelectedValue = "0";
+            }
+            lstLugar.Visible = true;
+        }
+        protected void ImageButton5_Click(object sender, ImageClickEventArgs e)
+        {
+            for (int i = lstLugar.Items.Count-1  ; i >=0; i--)
+            {
+                lstLugar.Items.RemoveAt(i);
+            }
+            lstLugar.Visible = false;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Web.UI;
+
+namespace Inmobiliario
+{
+
+    public partial class _Default : Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+
+}
