@@ -1,0 +1,37 @@
+using System;
+using System.Data;
+using CapaDatos;
+
+namespace CapaNegocio
+{
+    public static class OperacionCN
+    {
+        // Id del usuario con ese login y ese rol, o 0.
+        private static int UsuarioRol(string login, string rol)
+        {
+            object id = Conexion.Ejecutar("select IdUsuario from Usuario where login=@p0 and " + rol, login);
+            return id == null ? 0 : Convert.ToInt32(id);
+        }
+
+        public static int EsAdministradorCN(string login)
+        {
+            return UsuarioRol(login, "EsAdministrador");
+        }
+
+        public static int EsOfertanteCN(string login)
+        {
+            return UsuarioRol(login, "EsOfertante");
+        }
+
+        public static int EsDemandanteCN(string login)
+        {
+            return UsuarioRol(login, "EsDemandante");
+        }
+
+        public static int UsuarioValidarCN(string login, string clave)
+        {
+            object id = Conexion.Ejecutar("select IdUsuario from Usuario where login=@p0 and clave=md5(@p1)", login, clave);
+            return id == null ? 0 : Convert.ToInt32(id);
+        }
+    }
+}
