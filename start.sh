@@ -32,7 +32,7 @@ database() {
     fi
     if [ -n "$load" ] && [ -d "$root/db" ]; then
         for f in "$root"/db/*.sql; do
-            PGPASSWORD=inmobiliario psql -h 127.0.0.1 -U inmobiliario -d inmobiliario -v ON_ERROR_STOP=1 -q -f "$f" >/dev/null
+            PGPASSWORD=inmobiliario PGOPTIONS=--client-min-messages=warning psql -h 127.0.0.1 -U inmobiliario -d inmobiliario -v ON_ERROR_STOP=1 -q -f "$f" >/dev/null
         done
     fi
 }

@@ -16,3 +16,41 @@ insert into Usuario (login, clave, nombre, EsAdministrador, EsOfertante, EsDeman
     ('admin', md5('admin123'), 'Administrador', true, false, false),
     ('ofertante', md5('ofertante123'), 'Ofertante', false, true, false),
     ('demandante', md5('demandante123'), 'Demandante', false, false, true);
+
+-- Lugares.
+create table Ubigeo (
+    IdUbigeo serial primary key,
+    descripcion varchar(100) not null unique
+);
+insert into Ubigeo (descripcion) values ('Miraflores'), ('San Isidro'), ('Surco'), ('La Molina');
+
+-- Caracteristicas de cada tipo de propiedad: 1 edificio, 2 oficina, 3 local comercial, 4 terreno.
+create table Parametros (
+    IdParametros serial primary key,
+    descripcion varchar(100) not null,
+    IdTipoPropiedad int not null
+);
+insert into Parametros (descripcion, IdTipoPropiedad) values
+    ('Ascensor', 1), ('Estacionamiento', 1), ('Seguridad 24 horas', 1), ('Grupo electrogeno', 1);
+
+create table Edificio (
+    IdEdificio serial primary key,
+    Descripcion varchar(100) not null,
+    IdLugar int not null references Ubigeo,
+    NumeroPisos int not null,
+    Costo numeric(14,2) not null,
+    direccion varchar(200) not null default '',
+    numero varchar(20) not null default '',
+    propietario varchar(100) not null default '',
+    RutaFoto1 varchar(200) not null default '',
+    RutaFoto2 varchar(200) not null default ''
+);
+create table EdificioParametros (
+    IdEdificio int not null references Edificio on delete cascade,
+    IdParametros int not null references Parametros,
+    primary key (IdEdificio, IdParametros)
+);
+insert into Edificio (Descripcion, IdLugar, NumeroPisos, Costo, direccion, numero, propietario) values
+    ('Torre Larco', 1, 12, 3500000, 'Av. Larco', '1150', 'Inversiones Larco'),
+    ('Centro Empresarial Camino Real', 2, 8, 2800000, 'Av. Camino Real', '390', 'Camino Real SAC');
+insert into EdificioParametros values (1, 1), (1, 2), (2, 1);

@@ -141,4 +141,26 @@ public class Navegador
         var m = Regex.Match(Html, "<(\\w+) [^>]*id=\"[^\"]*" + Regex.Escape(id) + "\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
         return m.Success ? WebUtility.HtmlDecode(m.Groups[2].Value.Trim()) : null;
     }
+
+    // The value that the control whose ID is id would post.
+    public string Valor(string id) => Campos().TryGetValue(Nombre(id), out var v) ? v : null;
+
+    // The rows of a grid, each row's html.
+    public List<string> Filas(string grid)
+    {
+        var tabla = Regex.Match(Html, "<table [^>]*id=\"[^\"]*" + grid + "\"[^>]*>(.*?)</table>", RegexOptions.Singleline).Groups[1].Value;
+        return Regex.Matches(tabla, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline).Select(m => m.Groups[1].Value).Where(f => !f.Contains("<th")).ToList();
+    }
+
+    // Presses the postback link of the first row of a grid that holds texto (its select or check link).
+    public async Task<string> Seleccionar(string grid, string texto)
+    {
+        var fila = Filas(grid).First(f => f.Contains(texto));
+        var m = Regex.Match(fila, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;([^&]+)&#39;\\)");
+        return await Post("evento:" + m.Groups[1].Value + ":" + m.Groups[2].Value);
+    }
+
+    // The names of the check boxes of a grid, row by row.
+    public List<string> Casillas(string grid) =>
+        Regex.Matches(Html, "name=\"([^\"]*" + grid + "\\$ctl\\d+\\$CheckBox1)\"").Select(m => m.Groups[1].Value).ToList();
 }
