@@ -54,3 +54,39 @@ insert into Edificio (Descripcion, IdLugar, NumeroPisos, Costo, direccion, numer
     ('Torre Larco', 1, 12, 3500000, 'Av. Larco', '1150', 'Inversiones Larco'),
     ('Centro Empresarial Camino Real', 2, 8, 2800000, 'Av. Camino Real', '390', 'Camino Real SAC');
 insert into EdificioParametros values (1, 1), (1, 2), (2, 1);
+
+-- Terrenos; un terreno puede no tener lugar (0).
+create table TipoTerreno (
+    IdTipoTerreno serial primary key,
+    descripcion varchar(100) not null
+);
+insert into TipoTerreno (descripcion) values ('Urbano'), ('Agricola'), ('Industrial');
+insert into Parametros (descripcion, IdTipoPropiedad) values
+    ('Agua', 4), ('Desague', 4), ('Luz', 4), ('Cerco perimetrico', 4);
+
+create table Terreno (
+    IdTerreno serial primary key,
+    descripcion varchar(100) not null,
+    metraje int not null,
+    costo numeric(14,2) not null,
+    propietario varchar(100) not null default '',
+    direccion varchar(200) not null default '',
+    numero varchar(20) not null default '',
+    IdLugar int not null default 0,
+    CantidadPisos int not null default 0,
+    IdTipoTerreno int not null references TipoTerreno,
+    RutaFoto1 varchar(200) not null default '',
+    RutaFoto2 varchar(200) not null default ''
+);
+-- Sus caracteristicas, con cantidad y precio (no costo: los filtros de busqueda nombran costo sin tabla).
+create table TerrenoParametros (
+    IdTerreno int not null references Terreno on delete cascade,
+    IdParametros int not null references Parametros,
+    cantidad numeric(14,2) not null,
+    precio numeric(14,2) not null
+);
+insert into Terreno (descripcion, metraje, costo, propietario, direccion, numero, IdLugar, IdTipoTerreno) values
+    ('Terreno La Molina', 500, 250000, 'Familia Rojas', 'Av. La Molina', '800', 4, 1),
+    ('Terreno Surco', 1200, 600000, 'Industrias Surco', 'Av. Caminos del Inca', '2100', 3, 3),
+    ('Lote Miraflores', 300, 450000, 'Inversiones Larco', 'Calle Berlin', '350', 1, 1);
+insert into TerrenoParametros values (1, 5, 1, 1500), (1, 7, 1, 2000), (2, 5, 1, 3000);

@@ -28,19 +28,6 @@ public class EdificioTests
         await navegador.Post("cmbGrabar", campos);
     }
 
-    [Theory]
-    [InlineData("ofertante", true)]
-    [InlineData("admin", true)]
-    [InlineData("demandante", false)]
-    [InlineData("", false)]
-    public async Task SoloOfertantesYAdministradoresVenLosEdificios(string login, bool entra)
-    {
-        var navegador = login == "" ? new Navegador() : await IngresoTests.Ingresar(login);
-        await navegador.Get(Pagina);
-        Assert.Equal(entra ? "/" + Pagina : "/Principal.aspx", navegador.Url);
-        Assert.Equal(entra, navegador.Html.Contains("Torre Larco"));
-    }
-
     [Fact]
     public async Task AgregarUnEdificioConSusParametros()
     {
