@@ -90,3 +90,31 @@ insert into Terreno (descripcion, metraje, costo, propietario, direccion, numero
     ('Terreno Surco', 1200, 600000, 'Industrias Surco', 'Av. Caminos del Inca', '2100', 3, 3),
     ('Lote Miraflores', 300, 450000, 'Inversiones Larco', 'Calle Berlin', '350', 1, 1);
 insert into TerrenoParametros values (1, 5, 1, 1500), (1, 7, 1, 2000), (2, 5, 1, 3000);
+
+-- Clientes; usuario es el login con el que el cliente entra, si lo tiene.
+create table TipoDocumento (IdTipoDocumento serial primary key, descripcion varchar(100) not null);
+create table GiroNegocio (IdGiroNegocio serial primary key, descripcion varchar(100) not null);
+create table TipoEmpresa (IdTipoEmpresa serial primary key, descripcion varchar(100) not null);
+insert into TipoDocumento (descripcion) values ('RUC'), ('DNI'), ('Carnet de extranjeria');
+insert into GiroNegocio (descripcion) values ('Comercio'), ('Servicios'), ('Industria');
+insert into TipoEmpresa (descripcion) values ('Sociedad anonima cerrada'), ('Sociedad de responsabilidad limitada'), ('Persona natural');
+create table Cliente (
+    IdCliente serial primary key,
+    nombre varchar(150) not null,
+    IdTipoDocumento int not null references TipoDocumento,
+    ruc varchar(20) not null,
+    IdZona int not null references Ubigeo,
+    telefono varchar(30) not null,
+    direccion varchar(200) not null,
+    numero varchar(20) not null default '',
+    observacion varchar(500) not null default '',
+    IdGiroComercial int not null references GiroNegocio,
+    IdTipoEmpresa int not null references TipoEmpresa,
+    celular varchar(30) not null default '',
+    contacto varchar(100) not null default '',
+    contactoCargo varchar(100) not null default '',
+    mail varchar(100) not null default '',
+    usuario varchar(50) not null
+);
+insert into Cliente (nombre, IdTipoDocumento, ruc, IdZona, telefono, direccion, numero, IdGiroComercial, IdTipoEmpresa, contacto, contactoCargo, mail, usuario) values
+    ('Comercial Andina', 1, '20512345678', 2, '4405566', 'Av. Javier Prado', '1200', 1, 1, 'Ana Quispe', 'Gerente', 'ventas@andina.pe', 'demandante');

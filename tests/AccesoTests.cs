@@ -9,6 +9,7 @@ public class AccesoTests
     [Theory]
     [InlineData("Edificio/EdificioMantenimiento.aspx", "Torre Larco", "ofertante,admin", "demandante,")]
     [InlineData("Terreno/TerrenoMantenimiento.aspx", "Terreno La Molina", "ofertante,admin", "demandante,")]
+    [InlineData("Cliente/ClienteMantenimiento.aspx", "Comercial Andina", "admin", "ofertante,demandante,")]
     public async Task CadaPaginaAbreSoloParaSusRoles(string pagina, string dato, string entran, string noEntran)
     {
         foreach (var login in entran.Split(',').Concat(noEntran.Split(',')))
