@@ -10,6 +10,7 @@ public class AccesoTests
     [InlineData("Edificio/EdificioMantenimiento.aspx", "Torre Larco", "ofertante,admin", "demandante,")]
     [InlineData("Terreno/TerrenoMantenimiento.aspx", "Terreno La Molina", "ofertante,admin", "demandante,")]
     [InlineData("Cliente/ClienteMantenimiento.aspx", "Comercial Andina", "admin", "ofertante,demandante,")]
+    [InlineData("Edificio/OficinaConsulta.aspx", "Aire acondicionado", "demandante,admin", "ofertante,")]
     public async Task CadaPaginaAbreSoloParaSusRoles(string pagina, string dato, string entran, string noEntran)
     {
         foreach (var login in entran.Split(',').Concat(noEntran.Split(',')))

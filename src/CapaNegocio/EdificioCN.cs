@@ -22,6 +22,16 @@ namespace CapaNegocio
             return ParametrosTipoListar(1);
         }
 
+        public static DataTable ParametrosOficinaListarCN()
+        {
+            return ParametrosTipoListar(2);
+        }
+
+        public static int LugarNombreIdCN(string descripcion)
+        {
+            return Convert.ToInt32(Conexion.Ejecutar("select IdUbigeo from Ubigeo where descripcion=@p0", descripcion));
+        }
+
         public static DataTable EdificioLisatrCN()
         {
             return Conexion.Listar("select e.IdEdificio, e.Descripcion, e.NumeroPisos, u.descripcion as Lugar, e.Costo, e.IdLugar, e.RutaFoto1, e.RutaFoto2, e.direccion, e.numero, e.propietario " +
