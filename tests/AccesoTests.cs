@@ -11,6 +11,7 @@ public class AccesoTests
     [InlineData("Terreno/TerrenoMantenimiento.aspx", "Terreno La Molina", "ofertante,admin", "demandante,")]
     [InlineData("Cliente/ClienteMantenimiento.aspx", "Comercial Andina", "admin", "ofertante,demandante,")]
     [InlineData("Edificio/OficinaConsulta.aspx", "Aire acondicionado", "demandante,admin", "ofertante,")]
+    [InlineData("Proceso/AlquilerVenta.aspx", "Comercial Andina", "ofertante,admin", "demandante,")]
     public async Task CadaPaginaAbreSoloParaSusRoles(string pagina, string dato, string entran, string noEntran)
     {
         foreach (var login in entran.Split(',').Concat(noEntran.Split(',')))

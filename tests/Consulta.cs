@@ -35,16 +35,16 @@ public static class Consulta
     // The descriptions of the rows, in order.
     public static string Nombres(List<string[]> filas) => string.Join(",", filas.Select(f => f[2]));
 
-    // Picks a date with Calendar1, going forward month by month.
-    public static async Task Calendario(Navegador n, int dias)
+    // Picks a date with a calendar, opened by its button, going forward month by month.
+    public static async Task Calendario(Navegador n, int dias, string boton = "btnCalendario", string calendario = "Calendar1")
     {
-        await n.Post("btnCalendario");
+        await n.Post(boton);
         var dia = (DateTime.Today.AddDays(dias) - new DateTime(2000, 1, 1)).Days.ToString();
-        while (!Regex.IsMatch(n.Html, "Calendar1(&#39;|'),(&#39;|')" + dia + "(&#39;|')"))
+        while (!Regex.IsMatch(n.Html, calendario + "(&#39;|'),(&#39;|')" + dia + "(&#39;|')"))
         {
-            var siguiente = Regex.Matches(n.Html, "Calendar1(?:&#39;|'),(?:&#39;|')V(\\d+)").Max(m => int.Parse(m.Groups[1].Value));
-            await n.Post("evento:" + Prefijo + "Calendar1:V" + siguiente);
+            var siguiente = Regex.Matches(n.Html, calendario + "(?:&#39;|'),(?:&#39;|')V(\\d+)").Max(m => int.Parse(m.Groups[1].Value));
+            await n.Post("evento:" + Prefijo + calendario + ":V" + siguiente);
         }
-        await n.Post("evento:" + Prefijo + "Calendar1:" + dia);
+        await n.Post("evento:" + Prefijo + calendario + ":" + dia);
     }
 }

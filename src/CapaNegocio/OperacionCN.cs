@@ -33,5 +33,18 @@ namespace CapaNegocio
             object id = Conexion.Ejecutar("select IdUsuario from Usuario where login=@p0 and clave=md5(@p1)", login, clave);
             return id == null ? 0 : Convert.ToInt32(id);
         }
+
+        public static DataTable TipoOperacionListarCN()
+        {
+            return Conexion.Listar("select IdTipoOperacion, descripcion from TipoOperacion order by IdTipoOperacion");
+        }
+
+        // La propiedad es la oficina, el terreno o el local que no es 0.
+        public static string OperacionInsertarCN(OperqacionCD o)
+        {
+            Conexion.Ejecutar("insert into Operacion (IdTipoOperacion, IdCliente, Fecha, FechaFin, IdOficina, IdTerreno, IdLocal) values (@p0, @p1, @p2::date, @p3::date, @p4, @p5, @p6)",
+                o.IdTipo, o.IdCliente, o.Fecha, o.FechaFin, o.IdOficina, o.IdTerreno, o.IdLocalComercial);
+            return "Se registro la operacion";
+        }
     }
 }
