@@ -244,3 +244,25 @@ create table Busqueda (
 );
 create table BusquedaLugar (IdBusqueda int not null references Busqueda on delete cascade, IdLugar int not null);
 create table BusquedaParametro (IdBusqueda int not null references Busqueda on delete cascade, IdParametro int not null);
+
+-- Historial: rb es cada busqueda con cada uno de sus lugares y parametros; la consulta da una fila por busqueda.
+create view VistaBusqueda as
+    select b.IdBusqueda, b.IdEstado, b.IdTipoConsulta, b.IdTipoConsultaDetalle,
+        case when b.IdTipoConsulta=3 then b.IdTipoConsultaDetalle end as IdTipoLocal, b.metraje, b.costo, bl.IdLugar, bp.IdParametro
+    from Busqueda b left join BusquedaLugar bl on bl.IdBusqueda=b.IdBusqueda left join BusquedaParametro bp on bp.IdBusqueda=b.IdBusqueda;
+create view BusquedaResumen as
+    select b.IdBusqueda as ID, ''::varchar as RutaFoto,
+        case b.IdTipoConsulta when 2 then 'Oficina' when 3 then 'Local comercial' else 'Terreno' end as tipo,
+        case b.IdTipoConsulta when 4 then tt.descripcion when 3 then tl.descripcion end as detalle,
+        u.login as usuario, b.metraje, b.costo,
+        (select string_agg(ub.descripcion, ', ' order by ub.descripcion) from BusquedaLugar bl
+            inner join Ubigeo ub on ub.IdUbigeo=bl.IdLugar where bl.IdBusqueda=b.IdBusqueda) as lugares,
+        (select string_agg(p.descripcion, ', ' order by p.IdParametros) from BusquedaParametro bp
+            inner join Parametros p on p.IdParametros=bp.IdParametro where bp.IdBusqueda=b.IdBusqueda) as parametros,
+        e.descripcion as estado, b.Fecha as fecha
+    from Busqueda b inner join Estado e on e.IdEstado=b.IdEstado left join Usuario u on u.IdUsuario=b.IdUsuario
+        left join TipoTerreno tt on tt.IdTipoTerreno=b.IdTipoConsultaDetalle left join TipoLocal tl on tl.IdTipoLocal=b.IdTipoConsultaDetalle;
+create function BusquedaConsulta(condicion text) returns setof BusquedaResumen as $$
+begin
+    return query execute 'select * from BusquedaResumen where ID in (select rb.IdBusqueda from VistaBusqueda rb' || condicion || ') order by ID';
+end $$ language plpgsql stable;

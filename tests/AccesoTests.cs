@@ -12,6 +12,7 @@ public class AccesoTests
     [InlineData("Cliente/ClienteMantenimiento.aspx", "Comercial Andina", "admin", "ofertante,demandante,")]
     [InlineData("Edificio/OficinaConsulta.aspx", "Aire acondicionado", "demandante,admin", "ofertante,")]
     [InlineData("Proceso/AlquilerVenta.aspx", "Comercial Andina", "ofertante,admin", "demandante,")]
+    [InlineData("Consultas/HistorialBusqueda.aspx", "Aire acondicionado", "demandante,admin", "ofertante,")]
     public async Task CadaPaginaAbreSoloParaSusRoles(string pagina, string dato, string entran, string noEntran)
     {
         foreach (var login in entran.Split(',').Concat(noEntran.Split(',')))

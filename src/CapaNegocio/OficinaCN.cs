@@ -43,5 +43,11 @@ namespace CapaNegocio
         {
             Conexion.Ejecutar("insert into BusquedaParametro (IdBusqueda, IdParametro) values (@p0, @p1)", IdBusqueda, IdParametro);
         }
+
+        // condicion: filtros sobre rb, cada busqueda con sus lugares y parametros.
+        public static DataTable BusquedaConsultaCN(string condicion)
+        {
+            return Conexion.Listar("select * from BusquedaConsulta(@p0)", condicion);
+        }
     }
 }
