@@ -7,12 +7,7 @@ public class AlquilerVentaTests
 {
     const string Pagina = "Proceso/AlquilerVenta.aspx";
 
-    static async Task<Navegador> Abrir()
-    {
-        var navegador = await IngresoTests.Ingresar("ofertante");
-        await navegador.Get(Pagina);
-        return navegador;
-    }
+    static Task<Navegador> Abrir() => IngresoTests.Abrir("ofertante", Pagina);
 
     // Searches as OficinaConsulta does, and records no search.
     [Theory]

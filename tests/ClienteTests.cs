@@ -12,12 +12,7 @@ public class ClienteTests
         ["txtCelular"] = "999888777", ["txtContacto"] = "Luis Diaz", ["txtCargo"] = "Jefe", ["txtMail"] = "luis@benavides.pe", ["txtObservacion"] = "Busca oficina",
     };
 
-    static async Task<Navegador> Abrir()
-    {
-        var navegador = await IngresoTests.Ingresar("admin");
-        await navegador.Get("Cliente/ClienteMantenimiento.aspx");
-        return navegador;
-    }
+    static Task<Navegador> Abrir() => IngresoTests.Abrir("admin", "Cliente/ClienteMantenimiento.aspx");
 
     [Fact]
     public async Task AgregarUnCliente()

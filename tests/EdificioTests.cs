@@ -13,12 +13,7 @@ public class EdificioTests
         ["txtDireccion"] = "Av. Primavera", ["txtNumero"] = "120", ["txtPropietario"] = "Primavera SAC",
     };
 
-    static async Task<Navegador> Abrir(string login = "ofertante")
-    {
-        var navegador = await IngresoTests.Ingresar(login);
-        await navegador.Get(Pagina);
-        return navegador;
-    }
+    static Task<Navegador> Abrir(string login = "ofertante") => IngresoTests.Abrir(login, Pagina);
 
     static async Task Agregar(Navegador navegador, string nombre, params int[] filas)
     {

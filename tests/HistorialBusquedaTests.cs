@@ -5,12 +5,7 @@ namespace Inmobiliario.Tests;
 [Collection("Sitio")]
 public class HistorialBusquedaTests
 {
-    static async Task<Navegador> Abrir(string pagina = "Consultas/HistorialBusqueda.aspx")
-    {
-        var navegador = await IngresoTests.Ingresar("demandante");
-        await navegador.Get(pagina);
-        return navegador;
-    }
+    static Task<Navegador> Abrir(string pagina = "Consultas/HistorialBusqueda.aspx") => IngresoTests.Abrir("demandante", pagina);
 
     // Searches recorded by OficinaConsulta, listed by kind, type, place, area and cost (within 15 %) and parameters.
     [Fact]

@@ -14,6 +14,14 @@ public class IngresoTests
         return navegador;
     }
 
+    // Signs in, then opens a page.
+    public static async Task<Navegador> Abrir(string login, string pagina)
+    {
+        var navegador = await Ingresar(login);
+        await navegador.Get(pagina);
+        return navegador;
+    }
+
     [Fact]
     public async Task UnaClaveErradaOVaciaSeRechaza()
     {

@@ -5,12 +5,7 @@ namespace Inmobiliario.Tests;
 [Collection("Sitio")]
 public class OficinaConsultaTests
 {
-    static async Task<Navegador> Abrir(string login = "demandante")
-    {
-        var navegador = await IngresoTests.Ingresar(login);
-        await navegador.Get("Edificio/OficinaConsulta.aspx");
-        return navegador;
-    }
+    static Task<Navegador> Abrir(string login = "demandante") => IngresoTests.Abrir(login, "Edificio/OficinaConsulta.aspx");
 
     // Each filter of the real-state search narrows the rows as the seed says (area and cost each within 15 %).
     [Theory]

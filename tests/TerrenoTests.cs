@@ -13,12 +13,7 @@ public class TerrenoTests
         ["ddlIdLugar"] = "4", ["ddlTipoTerreno"] = "2", ["txtMetraje"] = "2000", ["txtCosto"] = "180000", ["txtCantidadPisos"] = "0",
     };
 
-    static async Task<Navegador> Abrir()
-    {
-        var navegador = await IngresoTests.Ingresar("ofertante");
-        await navegador.Get(Pagina);
-        return navegador;
-    }
+    static Task<Navegador> Abrir() => IngresoTests.Abrir("ofertante", Pagina);
 
     [Fact]
     public async Task AgregarUnTerreno()
