@@ -48,14 +48,17 @@ public class IngresoTests
     public async Task CerrarSesionTerminaElIngreso()
     {
         var navegador = await Ingresar("ofertante");
-        await navegador.Get("Principal.aspx");
         Assert.Contains("Bienvenido", navegador.Html);
-        var salir = System.Text.RegularExpressions.Regex.Match(navegador.Html, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">Cerrar sesion").Groups[1].Value;
-        await navegador.Post("evento:" + salir + ":");
+        var salir = System.Text.RegularExpressions.Regex.Match(navegador.Html, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">Cerrar sesion");
+        Assert.True(salir.Success, navegador.Html);
+        await navegador.Post("evento:" + salir.Groups[1].Value + ":");
         Assert.Equal("/Principal.aspx", navegador.Url);
         Assert.Contains("Iniciar sesion", navegador.Html);
         Assert.DoesNotContain("Bienvenido", navegador.Html);
         await navegador.Get("Principal.aspx");
+        Assert.Contains("txtLogin", navegador.Html);
+        await navegador.Get("Edificio/EdificioMantenimiento.aspx");
+        Assert.Equal("/Principal.aspx", navegador.Url);
         Assert.Contains("txtLogin", navegador.Html);
     }
 }

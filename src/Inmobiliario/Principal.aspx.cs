@@ -34,7 +34,7 @@ namespace Inmobiliario
             }
             Session["user"] = login;
             FormsAuthentication.SetAuthCookie(login, false);
-            MostrarEnlaces();
+            Response.Redirect("~/Principal.aspx");
         }
 
         private void MostrarEnlaces()
