@@ -24,4 +24,27 @@ public class AccesoTests
             Assert.Equal(entra, navegador.Html.Contains(dato));
         }
     }
+
+    // A post-back is checked too: once the user has lost the page's roles, it goes to Principal.aspx and changes nothing.
+    [Theory]
+    [InlineData("Edificio/EdificioMantenimiento.aspx", "ofertante", "EsOfertante", "cmbGrabar", "txtDescripcion=Sin Rol;ddlIdLugar=1;txtPisos=1;txtCosto=1")]
+    [InlineData("Terreno/TerrenoMantenimiento.aspx", "ofertante", "EsOfertante", "cmbGrabar", "txtDescripcion=Sin Rol;ddlTipoTerreno=1;txtMetraje=1;txtCosto=1")]
+    [InlineData("Edificio/OficinaConsulta.aspx", "demandante", "EsDemandante", "ImageButton1", "")]
+    public async Task UnPostBackSinElRolNoHaceNada(string pagina, string login, string rol, string boton, string campos)
+    {
+        const string datos = "select (select count(*) from Edificio) + (select count(*) from Terreno) + (select count(*) from Cliente) + (select count(*) from Operacion) + (select count(*) from Busqueda)";
+        var navegador = await IngresoTests.Abrir(login, pagina);
+        var antes = Sitio.Sql(datos);
+        Sitio.Sql("update Usuario set " + rol + "=false where login='" + login + "'");
+        try
+        {
+            await navegador.Post(boton, campos.Split(';', StringSplitOptions.RemoveEmptyEntries).ToDictionary(c => c.Split('=')[0], c => c.Split('=')[1]));
+        }
+        finally
+        {
+            Sitio.Sql("update Usuario set " + rol + "=true where login='" + login + "'");
+        }
+        Assert.Equal("/Principal.aspx", navegador.Url);
+        Assert.Equal(antes, Sitio.Sql(datos));
+    }
 }

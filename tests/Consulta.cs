@@ -11,7 +11,7 @@ public static class Consulta
     public static string Dia(int dias) => DateTime.Today.AddDays(dias).ToString("M/d/yyyy", CultureInfo.InvariantCulture);
 
     // tipo: rbOficina, rbTerreno or rbLocalComercial; lugares: ids of places; parametros: ids of parameters;
-    // fecha: the state on that date, typed. Returns the cells of DGCp's rows.
+    // estado: the state picked, today's or, with fecha, on that date, typed. Returns the cells of DGCp's rows.
     public static async Task<List<string[]>> Buscar(Navegador n, string tipo = "rbOficina", string detalle = null, string estado = null,
         string metraje = "", string costo = "", string lugares = "", string parametros = "", string fecha = null)
     {
@@ -20,7 +20,7 @@ public static class Consulta
         foreach (var lugar in lugares.Split(',', StringSplitOptions.RemoveEmptyEntries)) await n.Post("ImageButton4", new() { ["ddlLugar"] = lugar });
         var campos = new Dictionary<string, string> { ["txtMetraje"] = metraje, ["txtCosto"] = costo };
         if (detalle != null) campos[tipo == "rbTerreno" ? "ddlTipoTerreno" : "ddlTipoLocal"] = detalle;
-        if (estado != null) campos["ddlEstado"] = estado;
+        if (estado != null) campos[fecha == null ? "ddlEstado" : "ddlEstadoPotencial"] = estado;
         if (fecha != null) campos["txtFecha"] = fecha;
         foreach (var fila in n.Filas("DGParametros"))
             if (parametros.Split(',').Contains(Regex.Match(fila, "<td>(\\d+)</td>").Groups[1].Value))

@@ -75,9 +75,12 @@ public class EdificioTests
     public async Task VerUnaFotoLaGuardaSoloSiEsJpgMenorADosMegas()
     {
         var navegador = await Abrir();
+        await navegador.Post("btnVerImagen1");
+        Assert.Equal("Seleccione un archivo .jpg", navegador.Texto("lblImagen1"));
         await navegador.Post("btnVerImagen1", null, ("fu1", "vista.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }));
-        Assert.Contains("src=\"../Fotos/vista.jpg\"", navegador.Html);
-        Assert.True(File.Exists(Path.Combine(Sitio.Raiz, "src/Inmobiliario/Fotos/vista.jpg")));
+        var ruta = navegador.Texto("lblRuta1");
+        Assert.Contains("src=\"../Fotos/" + ruta + "\"", navegador.Html);
+        Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }, File.ReadAllBytes(Path.Combine(Sitio.Raiz, "src/Inmobiliario/Fotos", ruta)));
 
         await navegador.Post("btnVerImagen1", null, ("fu1", "vista.png", new byte[10]));
         Assert.Equal("Solo puede cargar archivos .jpg", navegador.Texto("lblImagen1"));
@@ -95,21 +98,51 @@ public class EdificioTests
         await navegador.Post("btnModificar", new() { ["txtDescripcion"] = "Edificio Modificado", ["txtCosto"] = "777000" }, ("fu1", "modificado.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }));
         var fila = navegador.Filas("DGEdificio").Single(f => f.Contains("Edificio Modificado"));
         Assert.Contains("777000", fila);
-        Assert.Contains("modificado.jpg", fila);
-        Assert.True(File.Exists(Path.Combine(Sitio.Raiz, "src/Inmobiliario/Fotos/modificado.jpg")));
+        var ruta = Sitio.Sql("select RutaFoto1 from Edificio where Descripcion='Edificio Modificado'");
+        Assert.Contains(ruta, fila);
+        Assert.Equal("255,216,255,217", Sitio.Foto("Fotos", "select RutaFoto1 from Edificio where Descripcion='Edificio Modificado'"));
         await navegador.Seleccionar("DGEdificio", "Edificio Modificado");
-        Assert.Contains("src=\"../Fotos/modificado.jpg\"", navegador.Html);
+        Assert.Contains("src=\"../Fotos/" + ruta + "\"", navegador.Html);
+    }
+
+    // Two photos of the same name stay apart, a photo stays with its building, and a selected name comes back as typed.
+    [Fact]
+    public async Task CadaEdificioGuardaSusPropiasFotos()
+    {
+        var navegador = await Abrir();
+        foreach (var (nombre, dato) in new[] { ("Edificio Foto Uno", (byte)1), ("Edificio Rios & Hijos", (byte)2) })
+        {
+            await navegador.Post("btnVerImagen1", null, ("fu1", "fachada.jpg", new[] { dato }));
+            await Agregar(navegador, nombre);
+        }
+        await Agregar(navegador, "Edificio Sin Foto");
+        string Foto(string edificio) => Sitio.Foto("Fotos", "select RutaFoto1 from Edificio where Descripcion='" + edificio + "'");
+        Assert.Equal("1|2|", Foto("Edificio Foto Uno") + "|" + Foto("Edificio Rios & Hijos") + "|" + Foto("Edificio Sin Foto"));
+
+        await navegador.Seleccionar("DGEdificio", "Rios");
+        await navegador.Post("btnModificar");
+        Assert.Equal("2", Foto("Edificio Rios & Hijos"));
+        await navegador.Seleccionar("DGEdificio", "Rios");
+        await navegador.Seleccionar("DGEdificio", "Torre Larco");
+        await navegador.Post("btnModificar");
+        Assert.Equal("", Foto("Torre Larco"));
     }
 
     [Fact]
     public async Task EliminarElEdificioSeleccionado()
     {
         var navegador = await Abrir();
+        await navegador.Post("ImageButton1");
+        Assert.Equal("Debe seleccionar un edificio", navegador.Texto("lblMensaje"));
         await Agregar(navegador, "Edificio Por Eliminar");
         await navegador.Seleccionar("DGEdificio", "Edificio Por Eliminar");
         await navegador.Post("ImageButton1");
         Assert.Equal("Se elimino el edificio", navegador.Texto("lblMensaje"));
         Assert.DoesNotContain(navegador.Filas("DGEdificio"), f => f.Contains("Edificio Por Eliminar"));
         Assert.Equal("0", Sitio.Sql("select count(*) from Edificio where Descripcion='Edificio Por Eliminar'"));
+        var edificios = Sitio.Sql("select count(*) from Edificio");
+        await navegador.Post("ImageButton1");
+        Assert.Equal("Debe seleccionar un edificio", navegador.Texto("lblMensaje"));
+        Assert.Equal(edificios, Sitio.Sql("select count(*) from Edificio"));
     }
 }

@@ -70,6 +70,21 @@ public class OficinaConsultaTests
         Assert.Equal(estado, filas.Single(f => f[2] == propiedad)[6]);
     }
 
+    // On each page that searches, the state picked for a date narrows the rows, and a size or cost that is no number is told.
+    [Theory]
+    [InlineData("Edificio/OficinaConsulta.aspx", "demandante")]
+    public async Task ElEstadoPotencialFiltraYUnNumeroErradoSeAvisa(string pagina, string login)
+    {
+        var navegador = await IngresoTests.Abrir(login, pagina);
+        Assert.Empty(await Consulta.Buscar(navegador, metraje: "100 m2"));
+        Assert.Equal("Ingrese un metraje valido", navegador.Texto("lblMensaje"));
+        Assert.Empty(await Consulta.Buscar(navegador, costo: "S/ 150000"));
+        Assert.Equal("Ingrese un costo valido", navegador.Texto("lblMensaje"));
+        await navegador.Get(pagina);
+        Assert.Equal("Oficina 301 Torre Larco", Consulta.Nombres(await Consulta.Buscar(navegador, estado: "2", fecha: Consulta.Dia(0))));
+        Assert.Equal("", navegador.Texto("lblMensaje"));
+    }
+
     [Fact]
     public async Task CadaBusquedaPorEstadoRealSeRegistra()
     {

@@ -40,6 +40,13 @@ public class Sitio : IDisposable
     // Reads the database as the pages leave it.
     public static string Sql(string consulta) =>
         Ejecutar("psql", "-h 127.0.0.1 -U inmobiliario -d inmobiliario -qtA -F| -c \"" + consulta.Replace("\"", "\\\"") + "\"");
+
+    // The bytes of the photo that a query names in a photo folder, or "" when it names none.
+    public static string Foto(string carpeta, string consulta)
+    {
+        var ruta = Sql(consulta);
+        return ruta == "" ? "" : string.Join(",", File.ReadAllBytes(Path.Combine(Raiz, "src/Inmobiliario", carpeta, ruta)));
+    }
 }
 
 [CollectionDefinition("Sitio")]

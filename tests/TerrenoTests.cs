@@ -62,8 +62,9 @@ public class TerrenoTests
     {
         var navegador = await Abrir();
         await navegador.Post("btnImagen2", null, ("fu2", "lote.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }));
-        Assert.Contains("src=\"../FotosTerreno/lote.jpg\"", navegador.Html);
-        Assert.True(File.Exists(Path.Combine(Sitio.Raiz, "src/Inmobiliario/FotosTerreno/lote.jpg")));
+        var ruta = navegador.Texto("lblRuta2");
+        Assert.Contains("src=\"../FotosTerreno/" + ruta + "\"", navegador.Html);
+        Assert.True(File.Exists(Path.Combine(Sitio.Raiz, "src/Inmobiliario/FotosTerreno", ruta)));
         await navegador.Post("btnVerImagen1", null, ("fu1", "lote.gif", new byte[10]));
         Assert.Equal("Solo puede cargar archivos .jpg", navegador.Texto("lblImagen1"));
     }
@@ -74,9 +75,36 @@ public class TerrenoTests
         var navegador = await Abrir();
         await navegador.Post("cmbGrabar", Terreno("Terreno Por Modificar"));
         await navegador.Seleccionar("DG", "Terreno Por Modificar");
-        await navegador.Post("btnModificar", new() { ["txtDescripcion"] = "Terreno Modificado", ["txtMetraje"] = "2500" });
+        await navegador.Post("btnModificar", new() { ["txtMetraje"] = "" });
+        Assert.Equal("Ingrese el metraje", navegador.Texto("lblMetraje"));
+        await navegador.Post("btnModificar", new() { ["txtDescripcion"] = "Terreno Modificado", ["txtMetraje"] = "2500" }, ("fu1", "frente.jpg", new byte[] { 7 }));
         Assert.Equal("Se actualizo el terreno", navegador.Texto("lblMensaje"));
         Assert.Contains("<td>2500</td>", navegador.Filas("DG").Single(f => f.Contains("Terreno Modificado")));
+        Assert.Equal("7", Sitio.Foto("FotosTerreno", "select RutaFoto1 from Terreno where descripcion='Terreno Modificado'"));
+    }
+
+    // Two photos of the same name stay apart, a photo stays with its land, and a selected land's text comes back as typed.
+    [Fact]
+    public async Task CadaTerrenoGuardaSusPropiasFotosYSusDatos()
+    {
+        var navegador = await Abrir();
+        foreach (var (nombre, dato) in new[] { ("Terreno Foto Uno", (byte)1), ("Terreno Rios & Hijos", (byte)2) })
+        {
+            await navegador.Post("btnVerImagen1", null, ("fu1", "frente.jpg", new[] { dato }));
+            var campos = Terreno(nombre);
+            campos["txtDireccion"] = campos["txtNumero"] = "";
+            await navegador.Post("cmbGrabar", campos);
+        }
+        await navegador.Post("cmbGrabar", Terreno("Terreno Sin Foto"));
+        string Foto(string terreno) => Sitio.Foto("FotosTerreno", "select RutaFoto1 from Terreno where descripcion='" + terreno + "'");
+        Assert.Equal("1|2|", Foto("Terreno Foto Uno") + "|" + Foto("Terreno Rios & Hijos") + "|" + Foto("Terreno Sin Foto"));
+
+        await navegador.Seleccionar("DG", "Rios");
+        await navegador.Post("btnModificar");
+        Assert.Equal("||2", Sitio.Sql("select direccion, numero from Terreno where descripcion='Terreno Rios & Hijos'") + "|" + Foto("Terreno Rios & Hijos"));
+        await navegador.Seleccionar("DG", "Terreno Sin Foto");
+        await navegador.Post("btnModificar");
+        Assert.Equal("", Foto("Terreno Sin Foto"));
     }
 
     [Fact]

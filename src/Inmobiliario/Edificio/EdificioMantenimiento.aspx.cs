@@ -14,18 +14,18 @@ namespace Inmobiliario.Edificio
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            string dato_user = "";
+            dato_user = Convert.ToString(Session["user"]);
+            int resultado = 0;
+            int resultado1 = 0;
+            resultado = OperacionCN.EsOfertanteCN(dato_user);
+            resultado1 = OperacionCN.EsAdministradorCN(dato_user);
+            if (resultado == 0 && resultado1 == 0)
+            {
+                Response.Redirect("../Principal.aspx");
+            }
             if (!IsPostBack)
             {
-                string dato_user = "";
-                dato_user = Convert.ToString(Session["user"]);
-                int resultado = 0;
-                int resultado1 = 0;
-                resultado = OperacionCN.EsOfertanteCN(dato_user);
-                resultado1 = OperacionCN.EsAdministradorCN(dato_user);
-                if (resultado == 0 && resultado1 == 0)
-                {
-                    Response.Redirect("../Principal.aspx");
-                }
                 LoadGrid();
             }
         }
@@ -103,7 +103,7 @@ namespace Inmobiliario.Edificio
             p.IdLugar = idlugar;
 
             int pisos = 0;
-            if (txtPisos.Text.Length == 0)
+            if (!int.TryParse(txtPisos.Text, out pisos))
             {
                 lbltxtPisos.Text = "Debe de ingresar el numero de pisos";
                 txtPisos.Focus();
@@ -117,7 +117,7 @@ namespace Inmobiliario.Edificio
             p.NumeroPisos = pisos;
 
             decimal costo = 0;
-            if (txtCosto.Text.Length == 0)
+            if (!decimal.TryParse(txtCosto.Text, out costo))
             {
                 lbltxtCosto.Text = "Debe de ingresar el costo del edificio";
                 txtCosto.Focus();
@@ -236,6 +236,8 @@ namespace Inmobiliario.Edificio
             }
             Image1.ImageUrl = "";
             Image2.ImageUrl = "";
+            lblRuta1.Text = "";
+            lblRuta2.Text = "";
 
             lblIdEdificio.Text = "";
             txtDireccion.Text = "";
@@ -252,11 +254,17 @@ namespace Inmobiliario.Edificio
 
             string mensaje = "";
 
+            if (DGEdificio.SelectedRow == null)
+            {
+                lblMensaje.Text = "Debe seleccionar un edificio";
+                return;
+            }
             IdEditar = DGEdificio.SelectedRow.Cells[1].Text;
             IdEdificio = Convert.ToInt32(IdEditar);
 
             mensaje = EdificioCN.EdificioEliminarCN(IdEdificio);
             lblMensaje.Text = mensaje;
+            DGEdificio.SelectedIndex = -1;
 
 
 
@@ -301,8 +309,8 @@ namespace Inmobiliario.Edificio
                 numero = "";
             }
 
-            txtDireccion.Text = direccion;
-            txtNumero.Text = numero;
+            txtDireccion.Text = Server.HtmlDecode(direccion);
+            txtNumero.Text = Server.HtmlDecode(numero);
 
             string propietario = "";
             propietario = DGEdificio.SelectedRow.Cells[11].Text;
@@ -312,17 +320,19 @@ namespace Inmobiliario.Edificio
                 propietario = "";
             }
 
-            txtPropietario.Text = propietario;
+            txtPropietario.Text = Server.HtmlDecode(propietario);
 
             IdEdificio = Convert.ToInt32(IdEditar);
 
             lblIdEdificio.Text = IdEditar;
-            txtDescripcion.Text = Descripcion;
+            txtDescripcion.Text = Server.HtmlDecode(Descripcion);
             txtPisos.Text = NumPiso;
             ddlIdLugar.SelectedValue = IdLugar;
             txtCosto.Text = Costo;
             Image1.ImageUrl = "";
             Image2.ImageUrl = "";
+            lblRuta1.Text = "";
+            lblRuta2.Text = "";
             if (RutaImagen.Length != 0 && RutaImagen != "&nbsp;")
             {
 
@@ -370,14 +380,21 @@ namespace Inmobiliario.Edificio
                         return;
                     }
                 }
-                string ruta1 = Server.MapPath("~/Fotos/") + fu1.PostedFile.FileName;
+                else
+                {
+                    lblImagen1.Text = "Seleccione un archivo .jpg";
+                    return;
+                }
+                // Un nombre nuevo por foto: dos archivos con el mismo nombre no se pisan.
+                string nombre = Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(fu1.FileName);
+                string ruta1 = Server.MapPath("~/Fotos/") + nombre;
                 fu1.SaveAs(ruta1);
-                Image1.ImageUrl = "~/Fotos/" + fu1.PostedFile.FileName;
-                lblRuta1.Text = fu1.PostedFile.FileName;
+                Image1.ImageUrl = "~/Fotos/" + nombre;
+                lblRuta1.Text = nombre;
             }
             catch (Exception ex1)
             {
-
+                lblImagen1.Text = "No se pudo cargar la foto";
             }
         }
 
@@ -404,14 +421,21 @@ namespace Inmobiliario.Edificio
                         return;
                     }
                 }
-                string ruta1 = Server.MapPath("~/Fotos/") + fu2.PostedFile.FileName;
+                else
+                {
+                    lblImagen2.Text = "Seleccione un archivo .jpg";
+                    return;
+                }
+                // Un nombre nuevo por foto: dos archivos con el mismo nombre no se pisan.
+                string nombre = Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(fu2.FileName);
+                string ruta1 = Server.MapPath("~/Fotos/") + nombre;
                 fu2.SaveAs(ruta1);
-                Image2.ImageUrl = "~/Fotos/" + fu2.PostedFile.FileName;
-                lblRuta2.Text = fu2.PostedFile.FileName;
+                Image2.ImageUrl = "~/Fotos/" + nombre;
+                lblRuta2.Text = nombre;
             }
             catch (Exception ex1)
             {
-
+                lblImagen2.Text = "No se pudo cargar la foto";
             }
         }
 
@@ -482,7 +506,7 @@ namespace Inmobiliario.Edificio
             p.IdLugar = idlugar;
 
             int pisos = 0;
-            if (txtPisos.Text.Length == 0)
+            if (!int.TryParse(txtPisos.Text, out pisos))
             {
                 lbltxtPisos.Text = "Debe de ingresar el numero de pisos";
                 txtPisos.Focus();
@@ -496,7 +520,7 @@ namespace Inmobiliario.Edificio
             p.NumeroPisos = pisos;
 
             decimal costo = 0;
-            if (txtCosto.Text.Length == 0)
+            if (!decimal.TryParse(txtCosto.Text, out costo))
             {
                 lbltxtCosto.Text = "Debe de ingresar el costo del edificio";
                 txtCosto.Focus();
@@ -554,7 +578,7 @@ namespace Inmobiliario.Edificio
                     return;
                 }
 
-                vRutaTemporal1 = fu1.FileName;
+                vRutaTemporal1 = Guid.NewGuid().ToString("N") + extension1;
                 p.RutaFoto1 = vRutaTemporal1;
             }
             else
@@ -589,7 +613,7 @@ namespace Inmobiliario.Edificio
                     return;
                 }
 
-                vRutaTemporal2 = fu2.FileName;
+                vRutaTemporal2 = Guid.NewGuid().ToString("N") + extension2;
                 p.RutaFoto2 = vRutaTemporal2;
             }
             else
@@ -618,12 +642,12 @@ namespace Inmobiliario.Edificio
                 if (vRutaTemporal1.Length != 0 && vRutaTemporal1 != "&nbsp;")
                 {
 
-                    fu1.SaveAs(Server.MapPath("/Fotos/" + vRutaTemporal1));
+                    fu1.SaveAs(Server.MapPath("~/Fotos/" + vRutaTemporal1));
                 }
                 if (vRutaTemporal2.Length != 0 && vRutaTemporal2 != "&nbsp;")
                 {
 
-                    fu2.SaveAs(Server.MapPath("/Fotos/" + vRutaTemporal2));
+                    fu2.SaveAs(Server.MapPath("~/Fotos/" + vRutaTemporal2));
                 }
             }
 

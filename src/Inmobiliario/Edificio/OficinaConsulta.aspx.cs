@@ -15,18 +15,18 @@ namespace Inmobiliario.Edificio
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            String usuario = "";
+            usuario = Convert.ToString(Session["user"]);
+            int eDemandante = 0;
+            int eAdministrador = 0;
+            eDemandante = OperacionCN.EsDemandanteCN(usuario);
+            eAdministrador = OperacionCN.EsAdministradorCN(usuario);
+            if (eDemandante == 0 && eAdministrador == 0)
+            {
+                Response.Redirect("../Principal.aspx");
+            }
             if (!IsPostBack)
-            { 
-                String usuario = "";
-                usuario = Convert.ToString(Session["user"]);
-                int eDemandante = 0;
-                int eAdministrador = 0;
-                eDemandante = OperacionCN.EsDemandanteCN(usuario);
-                eAdministrador = OperacionCN.EsAdministradorCN(usuario);
-                if (eDemandante == 0 && eAdministrador == 0)
-                {
-                    Response.Redirect("../Principal.aspx");
-                }
+            {
                 LoadGrid();
                 rbOficina.Checked = true;
                 rbEstadoReal.Checked = true;
@@ -85,6 +85,7 @@ namespace Inmobiliario.Edificio
 
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
+            lblMensaje.Text = "";
             Consultar();
         }
 
@@ -213,7 +214,7 @@ namespace Inmobiliario.Edificio
             string q = "";
             string q2 = "";
             usar = Convert.ToInt32(ddlEstado.SelectedValue);
-            Convert.ToInt32(ddlEstadoPotencial.SelectedValue);
+            int usarPotencial = Convert.ToInt32(ddlEstadoPotencial.SelectedValue);
             if (usar == 0)
             {
                 q = " where epo.IdEstado<>0 ";
@@ -221,6 +222,10 @@ namespace Inmobiliario.Edificio
             else
             {
                 q = " where  epo.IdEstado=" + usar;
+            }
+            if (usarPotencial != 0)
+            {
+                q2 = " and epo.IdEstado=" + usarPotencial;
             }
             Decimal metraje = 0;
             Decimal c1 = 0;
@@ -259,6 +264,11 @@ namespace Inmobiliario.Edificio
            {
                metrajeOver = 0;
            }
+           else if (!Decimal.TryParse(txtMetraje.Text, out metraje))
+           {
+               lblMensaje.Text = "Ingrese un metraje valido";
+               return;
+           }
            else
            {
                metraje = Convert.ToDecimal(txtMetraje.Text);
@@ -271,6 +281,11 @@ namespace Inmobiliario.Edificio
            if (txtCosto.Text.Length==0)
            {
                costoOver = 0;
+           }
+           else if (!Decimal.TryParse(txtCosto.Text, out costo))
+           {
+               lblMensaje.Text = "Ingrese un costo valido";
+               return;
            }
            else
            {

@@ -12,20 +12,20 @@ namespace Inmobiliario.Terreno
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            ///Validar si la session es admin o ofertante
+            string login = "";
+            login = Convert.ToString(Session["user"]);
+            int esOfertante = 0;
+            int esAdmin = 0;
+
+            esOfertante = OperacionCN.EsOfertanteCN(login);
+            esAdmin = OperacionCN.EsAdministradorCN(login);
+            if (esOfertante == 0 && esAdmin == 0)
+            {
+                Response.Redirect("../Principal.aspx");
+            }
             if (!IsPostBack)
             {
-                ///Validar si la session es admin o ofertante
-                string login = "";
-                login = Convert.ToString(Session["user"]);
-                int esOfertante = 0;
-                int esAdmin = 0;
-
-                esOfertante = OperacionCN.EsOfertanteCN(login);
-                esAdmin = OperacionCN.EsAdministradorCN(login);
-                if (esOfertante == 0 && esAdmin == 0)
-                {
-                    Response.Redirect("../Principal.aspx");
-                }
 
                 ///Listar parametros
                 ddplParametros.DataSource = TerrenoCN.ParametrosTerrenoListarCN();
@@ -73,8 +73,8 @@ namespace Inmobiliario.Terreno
 
             descripcion = txtDescripcion.Text;
             propietario = txtPropietario.Text;
-            if (txtMetraje.Text.Length != 0) { metraje = Convert.ToInt32(txtMetraje.Text); }
-            if (txtCosto.Text.Length != 0) { costo = Convert.ToDecimal(txtCosto.Text); }
+            if (txtMetraje.Text.Length != 0) { int.TryParse(txtMetraje.Text, out metraje); }
+            if (txtCosto.Text.Length != 0) { decimal.TryParse(txtCosto.Text, out costo); }
 
             //Validacion Descripcion
             if (descripcion.Length == 0)
@@ -103,7 +103,13 @@ namespace Inmobiliario.Terreno
             IdTipoTerreno = Convert.ToInt32(ddlTipoTerreno.SelectedValue);
 
 
-            if (txtCantidadPisos.Text.Length != 0) { cantidadPisos = Convert.ToInt32(txtCantidadPisos.Text); }
+            if (txtCantidadPisos.Text.Length != 0 && !int.TryParse(txtCantidadPisos.Text, out cantidadPisos))
+            {
+                lblCantidadPisos.Text = "Ingrese la cantidad de pisos";
+                txtCantidadPisos.Focus();
+                return;
+            }
+            else { lblCantidadPisos.Text = ""; }
 
             //Validacion Metrajes
             if (metraje == 0)
@@ -188,6 +194,8 @@ namespace Inmobiliario.Terreno
             txtCantidadPisos.Text = "";
             Image1.ImageUrl = "";
             Image2.ImageUrl = "";
+            lblRuta1.Text = "";
+            lblRuta2.Text = "";
             lblIdOficina.Text = "";
         }
 
@@ -205,8 +213,8 @@ namespace Inmobiliario.Terreno
 
             descripcion = txtDescripcion.Text;
             propietario = txtPropietario.Text;
-            metraje = Convert.ToInt32(txtMetraje.Text);
-            if (txtCosto.Text.Length != 0) { costo = Convert.ToDecimal(txtCosto.Text); }
+            if (txtMetraje.Text.Length != 0) { int.TryParse(txtMetraje.Text, out metraje); }
+            if (txtCosto.Text.Length != 0) { decimal.TryParse(txtCosto.Text, out costo); }
 
             //Validacion Descripcion
             if (descripcion.Length == 0)
@@ -233,7 +241,13 @@ namespace Inmobiliario.Terreno
             IdTipoTerreno = Convert.ToInt32(ddlTipoTerreno.SelectedValue);
 
 
-            if (txtCantidadPisos.Text.Length != 0) { cantidadPisos = Convert.ToInt32(txtCantidadPisos.Text); }
+            if (txtCantidadPisos.Text.Length != 0 && !int.TryParse(txtCantidadPisos.Text, out cantidadPisos))
+            {
+                lblCantidadPisos.Text = "Ingrese la cantidad de pisos";
+                txtCantidadPisos.Focus();
+                return;
+            }
+            else { lblCantidadPisos.Text = ""; }
 
             //Validacion Metrajes
             if (metraje == 0)
@@ -299,7 +313,7 @@ namespace Inmobiliario.Terreno
                     lblImagen1.ForeColor = System.Drawing.Color.Blue;
                     return;
                 }
-                rutaFoto1 = fu1.FileName;
+                rutaFoto1 = Guid.NewGuid().ToString("N") + extension;
                 terreno.RutaFoto1 = rutaFoto1;
             }
             else
@@ -329,7 +343,7 @@ namespace Inmobiliario.Terreno
                     lblImagen2.ForeColor = System.Drawing.Color.Blue;
                     return;
                 }
-                rutaFoto2 = fu2.FileName;
+                rutaFoto2 = Guid.NewGuid().ToString("N") + extension;
                 terreno.RutaFoto2 = rutaFoto2;
             }
             else
@@ -349,6 +363,18 @@ namespace Inmobiliario.Terreno
                 terreno.IdTerreno = Convert.ToInt32(lblIdOficina.Text);
                 mensaje = TerrenoCN.TerrenoActualizarCN(terreno);
                 lblMensaje.Text = mensaje;
+                if (rutaFoto1.Length != 0)
+                {
+                    fu1.SaveAs(Server.MapPath("~/FotosTerreno/") + rutaFoto1);
+                    lblRuta1.Text = rutaFoto1;
+                    Image1.ImageUrl = "~/FotosTerreno/" + rutaFoto1;
+                }
+                if (rutaFoto2.Length != 0)
+                {
+                    fu2.SaveAs(Server.MapPath("~/FotosTerreno/") + rutaFoto2);
+                    lblRuta2.Text = rutaFoto2;
+                    Image2.ImageUrl = "~/FotosTerreno/" + rutaFoto2;
+                }
                 DG.DataSource = TerrenoCN.TerrenoListarCN();
                 DG.DataBind();
             }
@@ -378,14 +404,22 @@ namespace Inmobiliario.Terreno
                         return;
                     }
                 }
+                else
+                {
+                    lblImagen1.Text = "Seleccione un archivo .jpg";
+                    return;
+                }
 
-                string path = Server.MapPath("~/FotosTerreno/") + fu1.FileName;
+                //Un nombre nuevo por foto: dos archivos con el mismo nombre no se pisan
+                string nombre = Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(fu1.FileName);
+                string path = Server.MapPath("~/FotosTerreno/") + nombre;
                 fu1.SaveAs(path);
-                Image1.ImageUrl = "~/FotosTerreno/" + fu1.FileName;
-                lblRuta1.Text = fu1.FileName;
+                Image1.ImageUrl = "~/FotosTerreno/" + nombre;
+                lblRuta1.Text = nombre;
             }
             catch (Exception ex)
             {
+                lblImagen1.Text = "No se pudo cargar la foto";
             }
         }
 
@@ -413,14 +447,22 @@ namespace Inmobiliario.Terreno
                         return;
                     }
                 }
+                else
+                {
+                    lblImagen2.Text = "Seleccione un archivo .jpg";
+                    return;
+                }
 
-                string path = Server.MapPath("~/FotosTerreno/") + fu2.FileName;
+                //Un nombre nuevo por foto: dos archivos con el mismo nombre no se pisan
+                string nombre = Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(fu2.FileName);
+                string path = Server.MapPath("~/FotosTerreno/") + nombre;
                 fu2.SaveAs(path);
-                Image2.ImageUrl = "~/FotosTerreno/" + fu2.FileName;
-                lblRuta2.Text = fu2.FileName;
+                Image2.ImageUrl = "~/FotosTerreno/" + nombre;
+                lblRuta2.Text = nombre;
             }
             catch (Exception ex)
             {
+                lblImagen2.Text = "No se pudo cargar la foto";
             }
         }
 
@@ -455,7 +497,7 @@ namespace Inmobiliario.Terreno
                 txtCantidad.Focus();
                 return;
             }
-            Cantidad = Convert.ToDecimal(txtCantidad.Text);
+            decimal.TryParse(txtCantidad.Text, out Cantidad);
             if (Cantidad == 0)
             {
                 lblMensaje.Text = "Ingrese una cantidad";
@@ -473,7 +515,7 @@ namespace Inmobiliario.Terreno
                 txtCostoParametro.Focus();
                 return;
             }
-            costo = Convert.ToDecimal(txtCostoParametro.Text);
+            decimal.TryParse(txtCostoParametro.Text, out costo);
             if (costo == 0)
             {
                 lblMensaje.Text = "Ingrese el costo";
@@ -526,20 +568,25 @@ namespace Inmobiliario.Terreno
             IdLugar = DG.SelectedRow.Cells[10].Text;
             IdTipoTerreno = DG.SelectedRow.Cells[11].Text;
 
-            txtPropietario.Text = propietario;
+            if (direccion == "&nbsp;") { direccion = ""; }
+            if (numero == "&nbsp;") { numero = ""; }
+
+            txtPropietario.Text = Server.HtmlDecode(propietario);
 
 
             int id = Convert.ToInt32(idTerreno);
             lblIdOficina.Text = idTerreno;
-            txtDescripcion.Text = descripcion;
+            txtDescripcion.Text = Server.HtmlDecode(descripcion);
             txtMetraje.Text = metraje;
             txtCosto.Text = costo;
-            txtDireccion.Text = direccion;
-            txtNumero.Text = numero;
+            txtDireccion.Text = Server.HtmlDecode(direccion);
+            txtNumero.Text = Server.HtmlDecode(numero);
             ddlIdLugar.SelectedValue = IdLugar;
             ddlTipoTerreno.SelectedValue = IdTipoTerreno;
             Image1.ImageUrl = "";
             Image2.ImageUrl = "";
+            lblRuta1.Text = "";
+            lblRuta2.Text = "";
             if (rutaFoto1.Length != 0 && rutaFoto1 != "&nbsp;")
             {
                 Image1.ImageUrl = "~/FotosTerreno/" + rutaFoto1;
