@@ -30,6 +30,10 @@ public class AccesoTests
     [InlineData("Edificio/EdificioMantenimiento.aspx", "ofertante", "EsOfertante", "cmbGrabar", "txtDescripcion=Sin Rol;ddlIdLugar=1;txtPisos=1;txtCosto=1")]
     [InlineData("Terreno/TerrenoMantenimiento.aspx", "ofertante", "EsOfertante", "cmbGrabar", "txtDescripcion=Sin Rol;ddlTipoTerreno=1;txtMetraje=1;txtCosto=1")]
     [InlineData("Edificio/OficinaConsulta.aspx", "demandante", "EsDemandante", "ImageButton1", "")]
+    [InlineData("Proceso/AlquilerVenta.aspx", "ofertante", "EsOfertante", "ImageButton2", "txtIdPropiedad=3;ddlTipoOperacion=1;ddlCliente=1;txtFechaIni=1/1/2030;txtFechaFin=2/1/2030")]
+    [InlineData("Cliente/ClienteMantenimiento.aspx", "admin", "EsAdministrador", "cmbGrabar",
+        "txtDescripcion=Sin Rol;ddlTipoDoc=1;txtRuc=1;ddlIdLugar=1;txtTelefono=1;txtDireccion=1;ddlGiroComercial=1;ddlTipoEmpresa=1;txtUsuario=x")]
+    [InlineData("Consultas/HistorialBusqueda.aspx", "demandante", "EsDemandante", "ImageButton1", "")]
     public async Task UnPostBackSinElRolNoHaceNada(string pagina, string login, string rol, string boton, string campos)
     {
         const string datos = "select (select count(*) from Edificio) + (select count(*) from Terreno) + (select count(*) from Cliente) + (select count(*) from Operacion) + (select count(*) from Busqueda)";

@@ -64,13 +64,14 @@ public class AlquilerVentaTests
     [InlineData("1", "0", "lblCliente", "Escoja un cliente")]
     [InlineData("2", "1", "lblFechaIni", "Ingrese la fecha de inicio")]
     [InlineData("2", "1", "lblFechaFin", "Ingrese la fecha de fin")]
+    [InlineData("2", "1", "lblMensaje", "Escoja una propiedad")]
     public async Task UnaOperacionIncompletaNoSeRegistra(string tipo, string cliente, string etiqueta, string mensaje)
     {
         var navegador = await Abrir();
         var operaciones = Sitio.Sql("select count(*) from Operacion");
         await navegador.Post("ImageButton2", new()
         {
-            ["txtIdPropiedad"] = "3", ["ddlTipoOperacion"] = tipo, ["ddlCliente"] = cliente,
+            ["txtIdPropiedad"] = etiqueta == "lblMensaje" ? "" : "3", ["ddlTipoOperacion"] = tipo, ["ddlCliente"] = cliente,
             ["txtFechaIni"] = etiqueta == "lblFechaIni" ? "" : Consulta.Dia(0), ["txtFechaFin"] = etiqueta == "lblFechaFin" ? "" : Consulta.Dia(9),
         });
         Assert.Equal(mensaje, navegador.Texto(etiqueta));

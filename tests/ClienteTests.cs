@@ -49,9 +49,9 @@ public class ClienteTests
     public async Task SeleccionarLlenaTodoElFormulario()
     {
         var navegador = await Abrir();
-        await navegador.Post("cmbGrabar", Cliente("Cliente Completo"));
+        await navegador.Post("cmbGrabar", Cliente("Cliente Completo & Cía Peñaloza"));
         await navegador.Seleccionar("dg", "Cliente Completo");
-        foreach (var campo in Cliente("Cliente Completo")) Assert.Equal(campo.Value, navegador.Valor(campo.Key));
+        foreach (var campo in Cliente("Cliente Completo & Cía Peñaloza")) Assert.Equal(campo.Value, navegador.Valor(campo.Key));
     }
 
     [Fact]
@@ -64,16 +64,28 @@ public class ClienteTests
         var fila = navegador.Filas("dg").Single(f => f.Contains("Comercial Andina"));
         Assert.Contains("4401234", fila);
         Assert.Contains("1250", fila);
+
+        await navegador.Post("btnModificar", Cliente("Cliente Sin Seleccionar"));
+        Assert.Equal("Debe seleccionar un cliente", navegador.Texto("lblMensaje"));
+        Assert.Equal("Cliente Sin Seleccionar", navegador.Valor("txtDescripcion"));
+        Assert.Equal("1|0", Sitio.Sql("select count(*) from Cliente where nombre='Comercial Andina' and telefono='4401234'") + "|" +
+            Sitio.Sql("select count(*) from Cliente where nombre='Cliente Sin Seleccionar'"));
     }
 
     [Fact]
     public async Task EliminarElClienteSeleccionado()
     {
         var navegador = await Abrir();
+        await navegador.Post("ImageButton1");
+        Assert.Equal("Debe seleccionar un cliente", navegador.Texto("lblMensaje"));
         await navegador.Post("cmbGrabar", Cliente("Cliente Por Eliminar"));
         await navegador.Seleccionar("dg", "Cliente Por Eliminar");
         await navegador.Post("ImageButton1");
         Assert.Equal("Se elimino el cliente", navegador.Texto("lblMensaje"));
         Assert.DoesNotContain(navegador.Filas("dg"), f => f.Contains("Cliente Por Eliminar"));
+        var clientes = Sitio.Sql("select count(*) from Cliente");
+        await navegador.Post("ImageButton1");
+        Assert.Equal("Debe seleccionar un cliente", navegador.Texto("lblMensaje"));
+        Assert.Equal(clientes, Sitio.Sql("select count(*) from Cliente"));
     }
 }

@@ -73,6 +73,8 @@ public class OficinaConsultaTests
     // On each page that searches, the state picked for a date narrows the rows, and a size or cost that is no number is told.
     [Theory]
     [InlineData("Edificio/OficinaConsulta.aspx", "demandante")]
+    [InlineData("Proceso/AlquilerVenta.aspx", "ofertante")]
+    [InlineData("Consultas/HistorialBusqueda.aspx", "demandante")]
     public async Task ElEstadoPotencialFiltraYUnNumeroErradoSeAvisa(string pagina, string login)
     {
         var navegador = await IngresoTests.Abrir(login, pagina);

@@ -15,22 +15,22 @@ namespace Inmobiliario.Cliente
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string usuario = "";
+            usuario = Convert.ToString(Session["user"]);
+
+            int vEsOfertante = 0;
+
+            vEsOfertante = OperacionCN.EsOfertanteCN(usuario);
+            int vEsAdministrador = 0;
+
+            vEsAdministrador = OperacionCN.EsAdministradorCN(usuario);
+            if (vEsAdministrador == 0)
+            {
+                Response.Redirect("../Principal.aspx");
+                return;
+            }
             if (!IsPostBack)
             {
-                string usuario = "";
-                usuario = Convert.ToString(Session["user"]);
-
-                int vEsOfertante = 0;
-
-                vEsOfertante = OperacionCN.EsOfertanteCN(usuario);
-                int vEsAdministrador = 0;
-
-                vEsAdministrador = OperacionCN.EsAdministradorCN(usuario);
-                if (vEsAdministrador == 0)
-                {
-                    Response.Redirect("../Principal.aspx");
-                    return;
-                }
                 DataTable dt = new DataTable();
                 dt = EdificioCN.LugarListarCN();
                 ddlIdLugar.DataSource = dt;
@@ -277,6 +277,11 @@ namespace Inmobiliario.Cliente
                 dg.DataSource = ClienteCN.ClienteListarCN();
                 dg.DataBind();                
             }
+            else
+            {
+                lblMensaje.Text = "Debe seleccionar un cliente";
+                return;
+            }
             
             LimPiar();          
         }
@@ -480,6 +485,9 @@ namespace Inmobiliario.Cliente
         {          
             txtDescripcion.Text = "";
             txtRuc.Text = "";
+            ddlTipoDoc.SelectedValue = "0";
+            txtNumero.Text = "";
+            lblIdCliente.Text = "";
             ddlIdLugar.SelectedIndex =0;
             txtTelefono.Text = "";
             txtDireccion.Text = "";            
@@ -503,6 +511,11 @@ namespace Inmobiliario.Cliente
             string strid = "";
             string vMensajeCliente = "";
 
+            if (dg.SelectedRow == null)
+            {
+                lblMensaje.Text = "Debe seleccionar un cliente";
+                return;
+            }
             strid = dg.SelectedRow.Cells[1].Text;
             vidCliente = Convert.ToInt32(strid);
 
@@ -511,6 +524,7 @@ namespace Inmobiliario.Cliente
             lblMensaje.Text = vMensajeCliente;
 
             lblIdCliente.Text = "";
+            dg.SelectedIndex = -1;
 
             txtDescripcion.Text = "";
             txtRuc.Text = "";
@@ -606,28 +620,28 @@ namespace Inmobiliario.Cliente
                     
             lblIdCliente.Text = vidCliente;
 
-            txtDescripcion.Text = vnombre;
-            txtRuc.Text = vruc;
+            txtDescripcion.Text = Server.HtmlDecode(vnombre);
+            txtRuc.Text = Server.HtmlDecode(vruc);
 
             
             ddlIdLugar.SelectedValue = vidZona;
-            txtTelefono.Text = vtelefono;
-            txtDireccion.Text = vdireccion;
+            txtTelefono.Text = Server.HtmlDecode(vtelefono);
+            txtDireccion.Text = Server.HtmlDecode(vdireccion);
 
-            txtNumero.Text = vnumero;
+            txtNumero.Text = Server.HtmlDecode(vnumero);
 
-            txtObservacion.Text = vobservacion;
+            txtObservacion.Text = Server.HtmlDecode(vobservacion);
             ddlTipoDoc.SelectedValue = vIdTipoDocumento;
 
             ddlGiroComercial.SelectedValue = vIdGiroComercial;
             ddlTipoEmpresa.SelectedValue = vIdTipoEmpresa;
             
 
-            txtMail.Text = vmail;
-            txtCelular.Text = vcelular;
-            txtContacto.Text = vcontacto;
-            txtCargo.Text = vcontactoCargo;
-            txtUsuario.Text = vusuario;
+            txtMail.Text = Server.HtmlDecode(vmail);
+            txtCelular.Text = Server.HtmlDecode(vcelular);
+            txtContacto.Text = Server.HtmlDecode(vcontacto);
+            txtCargo.Text = Server.HtmlDecode(vcontactoCargo);
+            txtUsuario.Text = Server.HtmlDecode(vusuario);
         }
     }
 }

@@ -12,19 +12,19 @@ namespace Inmobiliario.Consultas
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string codigo = "";
+            codigo = Convert.ToString(Session["user"]);
+            int rpta = 0;
+            int rpta2 = 0;
+            rpta = OperacionCN.EsDemandanteCN(codigo);
+            rpta2 = OperacionCN.EsAdministradorCN(codigo);
+
+            if (rpta == 0 && rpta2 == 0)
+            {
+                Response.Redirect("../Principal.aspx");
+            }
             if (!IsPostBack)
             {
-                string codigo = "";
-                codigo = Convert.ToString(Session["user"]);
-                int rpta = 0;
-                int rpta2 = 0;
-                rpta = OperacionCN.EsDemandanteCN(codigo);
-                rpta2 = OperacionCN.EsAdministradorCN(codigo);
-
-                if (rpta == 0 && rpta2 == 0)
-                {
-                    Response.Redirect("../Principal.aspx");
-                }
                 LoadGrid();
                 rbOficina.Checked = true;
                 rbEstadoReal.Checked = true;
@@ -57,6 +57,7 @@ namespace Inmobiliario.Consultas
 
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
+            lblMensaje.Text = "";
             Consultar();
         }
 
@@ -250,6 +251,10 @@ namespace Inmobiliario.Consultas
             {
                 Busqueda = " where  rb.IdEstado=" + Idestado;
             }
+            if (IdestadoPotencial != 0)
+            {
+                Busqueda2 = " and epo.IdEstado=" + IdestadoPotencial;
+            }
 
             decimal Metraje, MetrajeMenor, MetrajeMayor, Costo, CostoMenor, CostoMayor;
             Metraje = Convert.ToDecimal(0);
@@ -292,6 +297,11 @@ namespace Inmobiliario.Consultas
             {
 
             }
+            else if (!decimal.TryParse(txtMetraje.Text, out Metraje))
+            {
+                lblMensaje.Text = "Ingrese un metraje valido";
+                return;
+            }
             else
             {
                 Metraje = Convert.ToDecimal(txtMetraje.Text);
@@ -305,6 +315,11 @@ namespace Inmobiliario.Consultas
             if (txtCosto.Text.Length == 0)
             {
 
+            }
+            else if (!decimal.TryParse(txtCosto.Text, out Costo))
+            {
+                lblMensaje.Text = "Ingrese un costo valido";
+                return;
             }
             else
             {

@@ -12,19 +12,19 @@ namespace Inmobiliario.Proceso
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string usuario  = "";
+            usuario = Convert.ToString(Session["user"]);
+            int IdOfertante = 0;
+            int IdAdministrador = 0;
+            IdOfertante = OperacionCN.EsOfertanteCN(usuario);
+            IdAdministrador = OperacionCN.EsAdministradorCN(usuario);
+
+            if (IdOfertante == 0 && IdAdministrador == 0)
+            {
+                Response.Redirect("../Principal.aspx");
+            }
             if (!IsPostBack)
             {
-                string usuario  = "";
-                usuario = Convert.ToString(Session["user"]);
-                int IdOfertante = 0;
-                int IdAdministrador = 0;
-                IdOfertante = OperacionCN.EsOfertanteCN(usuario);
-                IdAdministrador = OperacionCN.EsAdministradorCN(usuario);
-
-                if (IdOfertante == 0 && IdAdministrador == 0)
-                {
-                    Response.Redirect("../Principal.aspx");
-                }
 
                 LoadGrid();
 
@@ -117,6 +117,7 @@ namespace Inmobiliario.Proceso
 
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
+            lblMensaje.Text = "";
             Consultar();
         }
 
@@ -296,7 +297,12 @@ namespace Inmobiliario.Proceso
         {
             int IdOficina = 0;
 
-            IdOficina = Convert.ToInt32(txtIdPropiedad.Text);
+            if (!int.TryParse(txtIdPropiedad.Text, out IdOficina))
+            {
+                lblMensaje.Text = "Escoja una propiedad";
+                txtIdPropiedad.Focus();
+                return;
+            }
 
             int IdOperacion = 0;
             int IdCliente = 0;
@@ -416,6 +422,10 @@ namespace Inmobiliario.Proceso
             {
                 condicion = " where  epo.IdEstado=" + EstadoReal;
             }
+            if (EstadoPotencial != 0)
+            {
+                condicion2 = " and epo.IdEstado=" + EstadoPotencial;
+            }
 
 
             decimal metraje = 0;
@@ -450,6 +460,11 @@ namespace Inmobiliario.Proceso
             }
 
 
+            if (txtMetraje.Text.Length != 0 && !decimal.TryParse(txtMetraje.Text, out metraje))
+            {
+                lblMensaje.Text = "Ingrese un metraje valido";
+                return;
+            }
             if (txtMetraje.Text.Length != 0)
             {
                 metraje = Convert.ToDecimal(txtMetraje.Text);
@@ -463,6 +478,11 @@ namespace Inmobiliario.Proceso
 
 
 
+            if (txtCosto.Text.Length != 0 && !decimal.TryParse(txtCosto.Text, out costo))
+            {
+                lblMensaje.Text = "Ingrese un costo valido";
+                return;
+            }
             if (txtCosto.Text.Length != 0)
             {
                 costo = Convert.ToDecimal(txtCosto.Text);
