@@ -40,6 +40,7 @@ public class IngresoTests
     {
         var navegador = await Ingresar(login);
         Assert.Contains("Bienvenido", navegador.Html);
+        Assert.StartsWith("$2a$10$", Sitio.Sql("select clave from Usuario where login='" + login + "'"));
         foreach (var pagina in ve.Split(',')) Assert.Contains(pagina + ".aspx", navegador.Html);
         foreach (var pagina in noVe.Split(',', StringSplitOptions.RemoveEmptyEntries)) Assert.DoesNotContain(pagina + ".aspx", navegador.Html);
     }

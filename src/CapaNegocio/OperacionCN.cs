@@ -30,7 +30,7 @@ namespace CapaNegocio
 
         public static int UsuarioValidarCN(string login, string clave)
         {
-            object id = Conexion.Ejecutar("select IdUsuario from Usuario where login=@p0 and clave=md5(@p1)", login, clave);
+            object id = Conexion.Ejecutar("select IdUsuario from Usuario where login=@p0 and clave=crypt(@p1, clave)", login, clave);
             return id == null ? 0 : Convert.ToInt32(id);
         }
 
