@@ -391,6 +391,7 @@ namespace Inmobiliario.Edificio
                 fu1.SaveAs(ruta1);
                 Image1.ImageUrl = "~/Fotos/" + nombre;
                 lblRuta1.Text = nombre;
+                lblImagen1.Text = "";
             }
             catch (Exception ex1)
             {
@@ -432,6 +433,7 @@ namespace Inmobiliario.Edificio
                 fu2.SaveAs(ruta1);
                 Image2.ImageUrl = "~/Fotos/" + nombre;
                 lblRuta2.Text = nombre;
+                lblImagen2.Text = "";
             }
             catch (Exception ex1)
             {

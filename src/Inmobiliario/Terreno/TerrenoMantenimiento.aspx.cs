@@ -416,6 +416,7 @@ namespace Inmobiliario.Terreno
                 fu1.SaveAs(path);
                 Image1.ImageUrl = "~/FotosTerreno/" + nombre;
                 lblRuta1.Text = nombre;
+                lblImagen1.Text = "";
             }
             catch (Exception ex)
             {
@@ -459,6 +460,7 @@ namespace Inmobiliario.Terreno
                 fu2.SaveAs(path);
                 Image2.ImageUrl = "~/FotosTerreno/" + nombre;
                 lblRuta2.Text = nombre;
+                lblImagen2.Text = "";
             }
             catch (Exception ex)
             {
