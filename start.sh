@@ -65,6 +65,7 @@ http {
         root $web;
         index Default.aspx;
         client_max_body_size 4m;
+        charset utf-8;
         location / {
             fastcgi_pass 127.0.0.1:9000;
             include /etc/nginx/fastcgi_params;

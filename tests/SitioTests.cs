@@ -14,6 +14,9 @@ public class SitioTests
         Assert.Contains("id=\"cabecera\"", html);
         Assert.Contains("<h1>Inmobiliario</h1>", html);
         Assert.Contains("Vista Desktop", html);
+        // Pages say they are UTF-8, so a browser posts accented text back as typed.
+        using var http = new HttpClient();
+        Assert.Equal("utf-8", (await http.GetAsync("http://127.0.0.1:8080/Default.aspx")).Content.Headers.ContentType.CharSet);
     }
 
     [Fact]
