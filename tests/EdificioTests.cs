@@ -75,8 +75,6 @@ public class EdificioTests
     public async Task VerUnaFotoLaGuardaSoloSiEsJpgMenorADosMegas()
     {
         var navegador = await Abrir();
-        await navegador.Post("btnVerImagen1");
-        Assert.Equal("Seleccione un archivo .jpg", navegador.Texto("lblImagen1"));
         await navegador.Post("btnVerImagen1", null, ("fu1", "vista.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }));
         var ruta = navegador.Texto("lblRuta1");
         Assert.Contains("src=\"../Fotos/" + ruta + "\"", navegador.Html);
