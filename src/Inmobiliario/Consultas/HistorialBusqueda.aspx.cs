@@ -160,8 +160,8 @@ namespace Inmobiliario.Consultas
 
                 for (int i = 0; i < lstLugar.Items.Count; i++)
                 {
-                    string tem2 = lstLugar.Items[i].ToString();
-                    if (item == tem2)
+                    string lugarlist = lstLugar.Items[i].ToString();
+                    if (item == lugarlist)
                     {
                         return;
                     }

@@ -167,21 +167,21 @@ namespace Inmobiliario.Edificio
             p.propietario = propietario;
 
 
-            string radioComplete = "0";
+            string strParametros = "0";
             foreach (GridViewRow gridRow in DGParametros.Rows)
             {
                 CheckBox cb1 = (CheckBox)gridRow.FindControl("CheckBox1");
                 if (cb1 != null && cb1.Checked)
                 {
                     int idas = Convert.ToInt32(gridRow.Cells[1].Text);
-                    radioComplete = radioComplete + gridRow.Cells[1].Text + ",";
+                    strParametros = strParametros + gridRow.Cells[1].Text + ",";
 
                 }
             }
-            if (radioComplete.Length != 0 && radioComplete != "0")
+            if (strParametros.Length != 0 && strParametros != "0")
             {
-                radioComplete = radioComplete.Substring(0, radioComplete.Length - 1);
-                lblMensaje.Text = radioComplete;
+                strParametros = strParametros.Substring(0, strParametros.Length - 1);
+                lblMensaje.Text = strParametros;
             }
             else
             {
@@ -212,7 +212,7 @@ namespace Inmobiliario.Edificio
             // INSERTAR
             if (lblIdEdificio.Text == "")
             {
-                EdificioCN.EdificioInsertarCN(p, radioComplete);
+                EdificioCN.EdificioInsertarCN(p, strParametros);
             }
 
 
@@ -539,21 +539,21 @@ namespace Inmobiliario.Edificio
 
 
 
-            string radioComplete = "0";
+            string strParametros = "0";
             foreach (GridViewRow gridRow in DGParametros.Rows)
             {
                 CheckBox cb1 = (CheckBox)gridRow.FindControl("CheckBox1");
                 if (cb1 != null && cb1.Checked)
                 {
                     int idas = Convert.ToInt32(gridRow.Cells[1].Text);
-                    radioComplete = radioComplete + gridRow.Cells[1].Text + ",";
+                    strParametros = strParametros + gridRow.Cells[1].Text + ",";
 
                 }
             }
-            if (radioComplete.Length != 0 && radioComplete != "0")
+            if (strParametros.Length != 0 && strParametros != "0")
             {
-                radioComplete = radioComplete.Substring(0, radioComplete.Length - 1);
-                lblMensaje.Text = radioComplete;
+                strParametros = strParametros.Substring(0, strParametros.Length - 1);
+                lblMensaje.Text = strParametros;
             }
             else
             {

@@ -166,12 +166,12 @@ namespace Inmobiliario.Edificio
         {
             if (e.Row.RowType==DataControlRowType.DataRow)
             {
-                ImageButton e1;
-                e1 = (ImageButton)e.Row.FindControl("btnverobs");
-                e1.TabIndex = (short)e.Row.DataItemIndex;
-                ImageButton e2;
-                e2 = (ImageButton)e.Row.FindControl("btnVerFoto");
-                e2.TabIndex = (short)e.Row.DataItemIndex;
+                ImageButton verObs;
+                verObs = (ImageButton)e.Row.FindControl("btnverobs");
+                verObs.TabIndex = (short)e.Row.DataItemIndex;
+                ImageButton verFoto;
+                verFoto = (ImageButton)e.Row.FindControl("btnVerFoto");
+                verFoto.TabIndex = (short)e.Row.DataItemIndex;
             }
         }
         protected void btnverobs_Click(object sender, ImageClickEventArgs e)
@@ -210,29 +210,29 @@ namespace Inmobiliario.Edificio
 
         private void Consultar()
         {
-            int usar = 0;
+            int idEstado = 0;
             string q = "";
             string q2 = "";
-            usar = Convert.ToInt32(ddlEstado.SelectedValue);
-            int usarPotencial = Convert.ToInt32(ddlEstadoPotencial.SelectedValue);
-            if (usar == 0)
+            idEstado = Convert.ToInt32(ddlEstado.SelectedValue);
+            int idEstadoPotencial = Convert.ToInt32(ddlEstadoPotencial.SelectedValue);
+            if (idEstado == 0)
             {
                 q = " where epo.IdEstado<>0 ";
             }
             else
             {
-                q = " where  epo.IdEstado=" + usar;
+                q = " where  epo.IdEstado=" + idEstado;
             }
-            if (usarPotencial != 0)
+            if (idEstadoPotencial != 0)
             {
-                q2 = " and epo.IdEstado=" + usarPotencial;
+                q2 = " and epo.IdEstado=" + idEstadoPotencial;
             }
             Decimal metraje = 0;
-            Decimal c1 = 0;
-            Decimal c2 = 0;
+            Decimal metrajeMenor = 0;
+            Decimal metrajeMayor = 0;
             Decimal costo = 0;
-            Decimal cp1 = 0;
-            Decimal cp2 = 0;
+            Decimal costoMenor = 0;
+            Decimal costoMayor = 0;
             Decimal metrajeOver=0;
             Decimal costoOver=0;
             string qstrName = "";
@@ -247,18 +247,18 @@ namespace Inmobiliario.Edificio
             {
                 int usar4 = 0;
                 usar4 = Convert.ToInt32(ddlLugar.SelectedValue);
-                string X2Name = "";
-                string IdNameX2="";
-                string strNameXN="";
+                string lugar = "";
+                string lugarid="";
+                string ubigeos="";
                 for (int i = lstLugar.Items.Count - 1; i >= 0; i--)
                 {
-                    X2Name = lstLugar.Items[i].ToString();
-                    IdNameX2=Convert.ToString(EdificioCN.LugarNombreIdCN(X2Name));
-                    strNameXN = strNameXN + IdNameX2 + ",";
+                    lugar = lstLugar.Items[i].ToString();
+                    lugarid=Convert.ToString(EdificioCN.LugarNombreIdCN(lugar));
+                    ubigeos = ubigeos + lugarid + ",";
                 }
-                strNameXN = strNameXN.Substring(0, strNameXN.Length - 1);
-                q = q + " and u.IdUbigeo in (" +strNameXN +" )";
-                q2 = q2 + " and u.IdUbigeo in (" + strNameXN + " )";
+                ubigeos = ubigeos.Substring(0, ubigeos.Length - 1);
+                q = q + " and u.IdUbigeo in (" +ubigeos +" )";
+                q2 = q2 + " and u.IdUbigeo in (" + ubigeos + " )";
             }
            if (txtMetraje.Text.Length==0)
            {
@@ -273,10 +273,10 @@ namespace Inmobiliario.Edificio
            {
                metraje = Convert.ToDecimal(txtMetraje.Text);
                metrajeOver = Convert.ToDecimal(txtMetraje.Text);
-               c1 = metraje - ((metraje * 15) / 100);
-               c2 = metraje + ((metraje * 15) / 100);
-               q = q + " and (metraje>=" + c1 + " and metraje<=" + c2 + ") ";
-               q2 = q2 + " and (metraje>=" + c1 + " and metraje<=" + c2 + ") ";
+               metrajeMenor = metraje - ((metraje * 15) / 100);
+               metrajeMayor = metraje + ((metraje * 15) / 100);
+               q = q + " and (metraje>=" + metrajeMenor + " and metraje<=" + metrajeMayor + ") ";
+               q2 = q2 + " and (metraje>=" + metrajeMenor + " and metraje<=" + metrajeMayor + ") ";
            }
            if (txtCosto.Text.Length==0)
            {
@@ -291,10 +291,10 @@ namespace Inmobiliario.Edificio
            {
                costo = Convert.ToDecimal(txtCosto.Text);
                costoOver = Convert.ToDecimal(txtCosto.Text);
-               cp1 = costo - ((costo * 15) / 100);
-               cp2 = costo + ((costo * 15) / 100);
-               q = q + " and (epo.costo>=" + cp1 + " and epo.costo<=" + cp2 + ") ";
-               q2 = q2 + " and (epo.costo>=" + cp1 + " and epo.costo<=" + cp2 + ") ";
+               costoMenor = costo - ((costo * 15) / 100);
+               costoMayor = costo + ((costo * 15) / 100);
+               q = q + " and (epo.costo>=" + costoMenor + " and epo.costo<=" + costoMayor + ") ";
+               q2 = q2 + " and (epo.costo>=" + costoMenor + " and epo.costo<=" + costoMayor + ") ";
            }
            
 
@@ -370,15 +370,15 @@ namespace Inmobiliario.Edificio
                 NroLugar = lstLugar.Items.Count - 1;
                 if (NroLugar != -1)
                 {
-                    string X2Names = "";
-                    string IdNameXs = "";
-                    int idPermitirPasar = 0;
+                    string lugar = "";
+                    string lugarid = "";
+                    int idLugar = 0;
                     for (int i = lstLugar.Items.Count - 1; i >= 0; i--)
                     {
-                        X2Names = lstLugar.Items[i].ToString();
-                        IdNameXs = Convert.ToString(EdificioCN.LugarNombreIdCN(X2Names));
-                        idPermitirPasar = Convert.ToInt32(IdNameXs);
-                        OficinaCN.BusquedaLugarInsertarCN(IdNuevaBusquedaRegistro, idPermitirPasar);
+                        lugar = lstLugar.Items[i].ToString();
+                        lugarid = Convert.ToString(EdificioCN.LugarNombreIdCN(lugar));
+                        idLugar = Convert.ToInt32(lugarid);
+                        OficinaCN.BusquedaLugarInsertarCN(IdNuevaBusquedaRegistro, idLugar);
                     }
                 }
                 foreach (GridViewRow row in DGParametros.Rows)
@@ -386,9 +386,9 @@ namespace Inmobiliario.Edificio
                     CheckBox chk = (CheckBox)row.FindControl("CheckBox1");
                     if (chk != null && chk.Checked)
                     {
-                        int idPermitir = 0;
-                        idPermitir = Convert.ToInt32(row.Cells[1].Text);
-                        OficinaCN.BusquedaParametroInsertarCN(IdNuevaBusquedaRegistro, idPermitir);                  
+                        int idParametro = 0;
+                        idParametro = Convert.ToInt32(row.Cells[1].Text);
+                        OficinaCN.BusquedaParametroInsertarCN(IdNuevaBusquedaRegistro, idParametro);                  
                     }
                 }
                 DGCp.DataSource = OficinaCN.ConsultaCN(qstrName, q, strParametros);
@@ -409,12 +409,12 @@ namespace Inmobiliario.Edificio
                 if (rbTerreno.Checked)
                 {
                     qstrName = "TerrenoProyectadaListar";
-                    string usar41 = "";
-                    usar41 = ddlTipoTerreno.SelectedValue;
-                    if (usar41 != "0")
+                    string cTipoTerreno = "";
+                    cTipoTerreno = ddlTipoTerreno.SelectedValue;
+                    if (cTipoTerreno != "0")
                     {
-                        q = q + " and IdTipoTerreno=" + Convert.ToInt32(usar41);
-                        q2 = q2 + " and IdTipoTerreno=" + Convert.ToInt32(usar41);
+                        q = q + " and IdTipoTerreno=" + Convert.ToInt32(cTipoTerreno);
+                        q2 = q2 + " and IdTipoTerreno=" + Convert.ToInt32(cTipoTerreno);
                     }
                     if (strParametros.Length != 0)
                     {
@@ -424,12 +424,12 @@ namespace Inmobiliario.Edificio
                 if (rbLocalComercial.Checked)
                 {
                     qstrName = "LocalComercialProyectadaListar";
-                    string usar42 = "";
-                    usar42 = ddlTipoLocal.SelectedValue;
-                    if (usar42 != "0")
+                    string cTiposLocales = "";
+                    cTiposLocales = ddlTipoLocal.SelectedValue;
+                    if (cTiposLocales != "0")
                     {
-                        q = q + " and IdTipoLocal=" + Convert.ToInt32(usar42);
-                        q2 = q2 + " and IdTipoLocal=" + Convert.ToInt32(usar42);
+                        q = q + " and IdTipoLocal=" + Convert.ToInt32(cTiposLocales);
+                        q2 = q2 + " and IdTipoLocal=" + Convert.ToInt32(cTiposLocales);
                     }
                     if (strParametros.Length != 0)
                     {
@@ -452,21 +452,21 @@ namespace Inmobiliario.Edificio
         }
         protected void ImageButton4_Click(object sender, ImageClickEventArgs e)
         {
-            string A1="";
-            string A2="";
-            A1 =  Convert.ToString(ddlLugar.SelectedValue);
-            if (A1!="0")
+            string lugar="";
+            string lugarOption="";
+            lugar =  Convert.ToString(ddlLugar.SelectedValue);
+            if (lugar!="0")
             {
-                A2 = Convert.ToString(ddlLugar.SelectedItem);
+                lugarOption = Convert.ToString(ddlLugar.SelectedItem);
                 for (int i = 0; i < lstLugar.Items.Count; i++)
                 {
-                    string B1 = lstLugar.Items[i].ToString();
-                    if (A2 == B1)
+                    string lugarlist = lstLugar.Items[i].ToString();
+                    if (lugarOption == lugarlist)
                     {
                         return;
                     }
                 }
-                lstLugar.Items.Add(A2); 
+                lstLugar.Items.Add(lugarOption); 
                 ddlLugar.SelectedValue = "0";
             }
             lstLugar.Visible = true;
