@@ -559,7 +559,7 @@ namespace Inmobiliario.Cliente
             string vmail = "";
             string vusuario = "";
 
-            vidCliente = Convert.ToString(dg.SelectedRow.Cells[1].Text);
+            vidCliente = dg.SelectedRow.Cells[1].Text;
             vnombre = dg.SelectedRow.Cells[2].Text;
             vruc = dg.SelectedRow.Cells[4].Text;
 

@@ -152,7 +152,7 @@ namespace Inmobiliario.Consultas
         protected void ImageButton4_Click(object sender, ImageClickEventArgs e)
         {
             string ubigeo = "";
-            ubigeo = Convert.ToString(ddlLugar.SelectedValue);
+            ubigeo = ddlLugar.SelectedValue;
             if (ubigeo != "0")
             {
                 string item = "";
@@ -232,7 +232,6 @@ namespace Inmobiliario.Consultas
 
         protected void DGCp_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            DataControlRowType tipo = e.Row.RowType;
         }
 
         private void Consultar()
@@ -257,14 +256,13 @@ namespace Inmobiliario.Consultas
             }
 
             decimal Metraje, MetrajeMenor, MetrajeMayor, Costo, CostoMenor, CostoMayor;
-            Metraje = Convert.ToDecimal(0);
-            MetrajeMenor = Convert.ToDecimal(0);
-            MetrajeMayor = Convert.ToDecimal(0);
-            Costo = Convert.ToDecimal(0);
-            CostoMenor = Convert.ToDecimal(0);
-            CostoMayor = Convert.ToDecimal(0);
+            Metraje = 0;
+            MetrajeMenor = 0;
+            MetrajeMayor = 0;
+            Costo = 0;
+            CostoMenor = 0;
+            CostoMayor = 0;
 
-            string selPara = "";
             int contador = 0;
             contador = lstLugar.Items.Count - 1;
             if (contador == -1)                  // si no se ha elegido ningún lugar
@@ -273,7 +271,6 @@ namespace Inmobiliario.Consultas
             }
             else    //si se ha elegido uno o varios lugares
             {
-                int idUbigeo = Convert.ToInt32(ddlLugar.SelectedValue);
                 string valor;
                 string ubigeo;
                 string ubigeoFinal;
@@ -305,7 +302,6 @@ namespace Inmobiliario.Consultas
             else
             {
                 Metraje = Convert.ToDecimal(txtMetraje.Text);
-                decimal Porcentaje = Convert.ToDecimal(txtMetraje.Text);
                 MetrajeMenor = Metraje - ((Metraje * 15) / 100);
                 MetrajeMayor = Metraje + ((Metraje * 15) / 100);
                 Busqueda = Busqueda + " and (metraje>=" + MetrajeMenor + " and metraje<=" + MetrajeMayor + ") ";
@@ -324,7 +320,6 @@ namespace Inmobiliario.Consultas
             else
             {
                 Costo = Convert.ToDecimal(txtCosto.Text);
-                decimal Porcentaje = Convert.ToDecimal(txtCosto.Text);
                 CostoMenor = Costo - ((Costo * 15) / 100);
                 CostoMayor = Costo + ((Costo * 15) / 100);
                 Busqueda = Busqueda + " and (costo>=" + CostoMenor + " and costo<=" + CostoMayor + ") ";
@@ -339,7 +334,6 @@ namespace Inmobiliario.Consultas
                 {
                     if (ctrCheckedValue.Checked)
                     {
-                        int idParametro = Convert.ToInt32((row.Cells[1]).Text);
                         Parametro = Parametro + (row.Cells[1]).Text + ",";
                     }
                 }
@@ -355,11 +349,8 @@ namespace Inmobiliario.Consultas
 
             if (rbEstadoReal.Checked)
             {
-                string procedimiento = "";
                 if (rbOficina.Checked)
                 {
-                    procedimiento = "BusquedaConsulta";
-
                     if (Parametro.Length > 0)
                     {
                         Busqueda = Busqueda + " and IdParametro in (" + Parametro + ")";
@@ -369,8 +360,6 @@ namespace Inmobiliario.Consultas
                 }
                 if (rbTerreno.Checked)
                 {
-                    procedimiento = "BusquedaConsulta";
-
                     string selTerreno;
                     selTerreno = "";
                     selTerreno = ddlTipoTerreno.SelectedValue;
@@ -388,7 +377,6 @@ namespace Inmobiliario.Consultas
                 }
                 if (rbLocalComercial.Checked)
                 {
-                    procedimiento = "BusquedaConsulta";
                     string selTipoLocal;
                     selTipoLocal = "";
                     selTipoLocal = ddlTipoLocal.SelectedValue;

@@ -31,7 +31,6 @@ namespace Inmobiliario.Edificio
         }
         private void LoadGrid()
         {
-            int mes = DateTime.Now.Month;
             {
                 DataTable dt = new DataTable();
                 dt = EdificioCN.LugarListarCN();
@@ -173,7 +172,6 @@ namespace Inmobiliario.Edificio
                 CheckBox cb1 = (CheckBox)gridRow.FindControl("CheckBox1");
                 if (cb1 != null && cb1.Checked)
                 {
-                    int idas = Convert.ToInt32(gridRow.Cells[1].Text);
                     strParametros = strParametros + gridRow.Cells[1].Text + ",";
 
                 }
@@ -393,7 +391,7 @@ namespace Inmobiliario.Edificio
                 lblRuta1.Text = nombre;
                 lblImagen1.Text = "";
             }
-            catch (Exception ex1)
+            catch (Exception)
             {
                 lblImagen1.Text = "No se pudo cargar la foto";
             }
@@ -435,7 +433,7 @@ namespace Inmobiliario.Edificio
                 lblRuta2.Text = nombre;
                 lblImagen2.Text = "";
             }
-            catch (Exception ex1)
+            catch (Exception)
             {
                 lblImagen2.Text = "No se pudo cargar la foto";
             }
@@ -545,7 +543,6 @@ namespace Inmobiliario.Edificio
                 CheckBox cb1 = (CheckBox)gridRow.FindControl("CheckBox1");
                 if (cb1 != null && cb1.Checked)
                 {
-                    int idas = Convert.ToInt32(gridRow.Cells[1].Text);
                     strParametros = strParametros + gridRow.Cells[1].Text + ",";
 
                 }

@@ -245,8 +245,6 @@ namespace Inmobiliario.Edificio
             }
             else
             {
-                int usar4 = 0;
-                usar4 = Convert.ToInt32(ddlLugar.SelectedValue);
                 string lugar = "";
                 string lugarid="";
                 string ubigeos="";
@@ -371,13 +369,11 @@ namespace Inmobiliario.Edificio
                 if (NroLugar != -1)
                 {
                     string lugar = "";
-                    string lugarid = "";
                     int idLugar = 0;
                     for (int i = lstLugar.Items.Count - 1; i >= 0; i--)
                     {
                         lugar = lstLugar.Items[i].ToString();
-                        lugarid = Convert.ToString(EdificioCN.LugarNombreIdCN(lugar));
-                        idLugar = Convert.ToInt32(lugarid);
+                        idLugar = EdificioCN.LugarNombreIdCN(lugar);
                         OficinaCN.BusquedaLugarInsertarCN(IdNuevaBusquedaRegistro, idLugar);
                     }
                 }
@@ -454,7 +450,7 @@ namespace Inmobiliario.Edificio
         {
             string lugar="";
             string lugarOption="";
-            lugar =  Convert.ToString(ddlLugar.SelectedValue);
+            lugar =  ddlLugar.SelectedValue;
             if (lugar!="0")
             {
                 lugarOption = Convert.ToString(ddlLugar.SelectedItem);

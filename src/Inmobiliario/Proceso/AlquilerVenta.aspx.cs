@@ -440,9 +440,6 @@ namespace Inmobiliario.Proceso
 
             if (lstLugar.Items.Count-1 != -1)
             {
-                int porcentaje = 0;
-                porcentaje = Convert.ToInt32(ddlLugar.SelectedValue);
-
                 string lugar = "";
                 string lugarid = "";
                 string ubigeos = "";
@@ -680,7 +677,7 @@ namespace Inmobiliario.Proceso
 
             string lugar = "";
 
-            lugar = Convert.ToString(ddlLugar.SelectedValue);
+            lugar = ddlLugar.SelectedValue;
 
             if (lugar != "0")
             {

@@ -418,7 +418,7 @@ namespace Inmobiliario.Terreno
                 lblRuta1.Text = nombre;
                 lblImagen1.Text = "";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 lblImagen1.Text = "No se pudo cargar la foto";
             }
@@ -462,7 +462,7 @@ namespace Inmobiliario.Terreno
                 lblRuta2.Text = nombre;
                 lblImagen2.Text = "";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 lblImagen2.Text = "No se pudo cargar la foto";
             }
